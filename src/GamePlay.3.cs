@@ -5,14 +5,14 @@ public partial class GamePlay : MonoBehaviour {
 	private void ShowBackClothing() {
 		int xo;
 		int yo;
-		int hat = xGameVar.LordaTorCurrentHead;
+		int hat = xGameVar.GameLabsCurrentHead;
 		// The hat is drawn behind the character only when bonus state is 0 or 4, and only for hat
 		// 18.
 		if(xGameVar.ValvavanBonusActive == 0 || xGameVar.ValvavanBonusActive == 4) {
 			if(hat == 18) {
 				xo = (int)xGameVar.ValvavanPosX;
 				yo = (int)xGameVar.ValvavanPosY;
-				VSAnimation.instance.VetaAnimation(149, xo + eqx, yo + eqy, 14, false, false, 255, 0, 472, AssetsPipeline.instance.animInfo, AssetsPipeline.instance.sprites);
+				VSAnimation.instance.NorriliaAnimation(149, xo + eqx, yo + eqy, 14, false, false, 255, 0, 472, AssetsPipeline.instance.animInfo, AssetsPipeline.instance.sprites);
 			}
 		}
 	}
@@ -30,51 +30,51 @@ public partial class GamePlay : MonoBehaviour {
 		// Each scrolling layer is drawn as two tiles side by side: the first at -scroll and the
 		// next map entry one tile width further right (1400 for B1, 600 for B2 and B3). MapScroll
 		// + 1 therefore has to be a valid index.
-		VSAnimation.instance.VetaAnimation(xGameVar.MapTabB1[xGameVar.MapScrollB1], -pxb + eqx, -50 + eqy, 0, false, false, 255, 0, 0, AssetsPipeline.instance.animInfo, AssetsPipeline.instance.sprites);
-		VSAnimation.instance.VetaAnimation(xGameVar.MapTabB1[xGameVar.MapScrollB1 + 1], -pxb + 1400 + eqx, -50 + eqy, 1, false, false, 255, 0, 1, AssetsPipeline.instance.animInfo, AssetsPipeline.instance.sprites);
-		VSAnimation.instance.VetaAnimation(xGameVar.MapTabB2[xGameVar.MapScrollB2], -pxb2 + eqx, 195 + eqy, 2, false, false, 255, 0, 2, AssetsPipeline.instance.animInfo, AssetsPipeline.instance.sprites);
-		VSAnimation.instance.VetaAnimation(xGameVar.MapTabB2[xGameVar.MapScrollB2 + 1], -pxb2 + 600 + eqx, 195 + eqy, 3, false, false, 255, 0, 3, AssetsPipeline.instance.animInfo, AssetsPipeline.instance.sprites);
+		VSAnimation.instance.NorriliaAnimation(xGameVar.MapTabB1[xGameVar.MapScrollB1], -pxb + eqx, -50 + eqy, 0, false, false, 255, 0, 0, AssetsPipeline.instance.animInfo, AssetsPipeline.instance.sprites);
+		VSAnimation.instance.NorriliaAnimation(xGameVar.MapTabB1[xGameVar.MapScrollB1 + 1], -pxb + 1400 + eqx, -50 + eqy, 1, false, false, 255, 0, 1, AssetsPipeline.instance.animInfo, AssetsPipeline.instance.sprites);
+		VSAnimation.instance.NorriliaAnimation(xGameVar.MapTabB2[xGameVar.MapScrollB2], -pxb2 + eqx, 195 + eqy, 2, false, false, 255, 0, 2, AssetsPipeline.instance.animInfo, AssetsPipeline.instance.sprites);
+		VSAnimation.instance.NorriliaAnimation(xGameVar.MapTabB2[xGameVar.MapScrollB2 + 1], -pxb2 + 600 + eqx, 195 + eqy, 3, false, false, 255, 0, 3, AssetsPipeline.instance.animInfo, AssetsPipeline.instance.sprites);
 		// Theme overlays sit between the scrolling layers, and their depth (4, 7, 10) sets the
 		// stacking order. Theme 0 adds only the depth 4 overlay.
-		if (xGameVar.LordaTorCurrentTheme == 0) {
-			VSAnimation.instance.VetaAnimation(209, -23, 212, 4, false, false, 255, 0, 99, AssetsPipeline.instance.animInfo, AssetsPipeline.instance.sprites);
-		} else if(xGameVar.LordaTorCurrentTheme == 1) {
-			VSAnimation.instance.VetaAnimation(263, -23, 212, 4, false, false, 255, 0, 99, AssetsPipeline.instance.animInfo, AssetsPipeline.instance.sprites);
-		} else if(xGameVar.LordaTorCurrentTheme == 2) {
-			VSAnimation.instance.VetaAnimation(265, -23, 212, 4, false, false, 255, 0, 99, AssetsPipeline.instance.animInfo, AssetsPipeline.instance.sprites);
-		} else if(xGameVar.LordaTorCurrentTheme == 3) {
-			VSAnimation.instance.VetaAnimation(209, -23, 212, 4, false, false, 255, 0, 99, AssetsPipeline.instance.animInfo, AssetsPipeline.instance.sprites);
-		} else if(xGameVar.LordaTorCurrentTheme == 4) {
-			VSAnimation.instance.VetaAnimation(265, -23, 212, 4, false, false, 255, 0, 99, AssetsPipeline.instance.animInfo, AssetsPipeline.instance.sprites);
+		if (xGameVar.GameLabsCurrentTheme == 0) {
+			VSAnimation.instance.NorriliaAnimation(209, -23, 212, 4, false, false, 255, 0, 99, AssetsPipeline.instance.animInfo, AssetsPipeline.instance.sprites);
+		} else if(xGameVar.GameLabsCurrentTheme == 1) {
+			VSAnimation.instance.NorriliaAnimation(263, -23, 212, 4, false, false, 255, 0, 99, AssetsPipeline.instance.animInfo, AssetsPipeline.instance.sprites);
+		} else if(xGameVar.GameLabsCurrentTheme == 2) {
+			VSAnimation.instance.NorriliaAnimation(265, -23, 212, 4, false, false, 255, 0, 99, AssetsPipeline.instance.animInfo, AssetsPipeline.instance.sprites);
+		} else if(xGameVar.GameLabsCurrentTheme == 3) {
+			VSAnimation.instance.NorriliaAnimation(209, -23, 212, 4, false, false, 255, 0, 99, AssetsPipeline.instance.animInfo, AssetsPipeline.instance.sprites);
+		} else if(xGameVar.GameLabsCurrentTheme == 4) {
+			VSAnimation.instance.NorriliaAnimation(265, -23, 212, 4, false, false, 255, 0, 99, AssetsPipeline.instance.animInfo, AssetsPipeline.instance.sprites);
 		}
 
-		VSAnimation.instance.VetaAnimation(xGameVar.MapTabB3[xGameVar.MapScrollB3], -pxf + eqx, 195 + eqy, 5, false, false, 255, 0, 4, AssetsPipeline.instance.animInfo, AssetsPipeline.instance.sprites);
-		VSAnimation.instance.VetaAnimation(xGameVar.MapTabB3[xGameVar.MapScrollB3 + 1], -pxf + 600 + eqx, 195 + eqy, 6, false, false, 255, 0, 6, AssetsPipeline.instance.animInfo, AssetsPipeline.instance.sprites);
-		if (xGameVar.LordaTorCurrentTheme == 1) {
-			VSAnimation.instance.VetaAnimation(263, -23, 212, 7, false, false, 255, 0, 99, AssetsPipeline.instance.animInfo, AssetsPipeline.instance.sprites);
-		} else if(xGameVar.LordaTorCurrentTheme == 2) {
-			VSAnimation.instance.VetaAnimation(265, -23, 212, 7, false, false, 255, 0, 99, AssetsPipeline.instance.animInfo, AssetsPipeline.instance.sprites);
-		} else if(xGameVar.LordaTorCurrentTheme == 3) {
-			VSAnimation.instance.VetaAnimation(265, -23, 212, 7, false, false, 255, 0, 99, AssetsPipeline.instance.animInfo, AssetsPipeline.instance.sprites);
-		} else if(xGameVar.LordaTorCurrentTheme == 4) {
+		VSAnimation.instance.NorriliaAnimation(xGameVar.MapTabB3[xGameVar.MapScrollB3], -pxf + eqx, 195 + eqy, 5, false, false, 255, 0, 4, AssetsPipeline.instance.animInfo, AssetsPipeline.instance.sprites);
+		VSAnimation.instance.NorriliaAnimation(xGameVar.MapTabB3[xGameVar.MapScrollB3 + 1], -pxf + 600 + eqx, 195 + eqy, 6, false, false, 255, 0, 6, AssetsPipeline.instance.animInfo, AssetsPipeline.instance.sprites);
+		if (xGameVar.GameLabsCurrentTheme == 1) {
+			VSAnimation.instance.NorriliaAnimation(263, -23, 212, 7, false, false, 255, 0, 99, AssetsPipeline.instance.animInfo, AssetsPipeline.instance.sprites);
+		} else if(xGameVar.GameLabsCurrentTheme == 2) {
+			VSAnimation.instance.NorriliaAnimation(265, -23, 212, 7, false, false, 255, 0, 99, AssetsPipeline.instance.animInfo, AssetsPipeline.instance.sprites);
+		} else if(xGameVar.GameLabsCurrentTheme == 3) {
+			VSAnimation.instance.NorriliaAnimation(265, -23, 212, 7, false, false, 255, 0, 99, AssetsPipeline.instance.animInfo, AssetsPipeline.instance.sprites);
+		} else if(xGameVar.GameLabsCurrentTheme == 4) {
 			// Theme 4 draws this overlay at half alpha.
-			VSAnimation.instance.VetaAnimation(265, -23, 212, 7, false, false, 128, 0, 99, AssetsPipeline.instance.animInfo, AssetsPipeline.instance.sprites);
+			VSAnimation.instance.NorriliaAnimation(265, -23, 212, 7, false, false, 128, 0, 99, AssetsPipeline.instance.animInfo, AssetsPipeline.instance.sprites);
 		}
 		
 		
 		// The front detail layer uses the sprite right after each B3 tile's id. It uses the same
 		// offsets as the B3 tiles so the two line up.
-		VSAnimation.instance.VetaAnimation(1 + xGameVar.MapTabB3[xGameVar.MapScrollB3], -pxf + eqx, 195 + eqy, 8, false, false, 255, 0, 5, AssetsPipeline.instance.animInfo, AssetsPipeline.instance.sprites);
-		VSAnimation.instance.VetaAnimation(1 + xGameVar.MapTabB3[xGameVar.MapScrollB3 + 1], -pxf + 600 + eqx, 195 + eqy, 9, false, false, 255, 0, 7, AssetsPipeline.instance.animInfo, AssetsPipeline.instance.sprites);
-		if (xGameVar.LordaTorCurrentTheme == 1) {
-			VSAnimation.instance.VetaAnimation(264, -23, 398, 10, false, false, 255, 0, 99, AssetsPipeline.instance.animInfo, AssetsPipeline.instance.sprites);
-		} else if(xGameVar.LordaTorCurrentTheme == 2) {
-			VSAnimation.instance.VetaAnimation(266, -23, 398, 10, false, false, 255, 0, 99, AssetsPipeline.instance.animInfo, AssetsPipeline.instance.sprites);
-		} else if(xGameVar.LordaTorCurrentTheme == 3) {
-			VSAnimation.instance.VetaAnimation(264, -23, 398, 10, false, false, 255, 0, 99, AssetsPipeline.instance.animInfo, AssetsPipeline.instance.sprites);
-		} else if(xGameVar.LordaTorCurrentTheme == 4) {
+		VSAnimation.instance.NorriliaAnimation(1 + xGameVar.MapTabB3[xGameVar.MapScrollB3], -pxf + eqx, 195 + eqy, 8, false, false, 255, 0, 5, AssetsPipeline.instance.animInfo, AssetsPipeline.instance.sprites);
+		VSAnimation.instance.NorriliaAnimation(1 + xGameVar.MapTabB3[xGameVar.MapScrollB3 + 1], -pxf + 600 + eqx, 195 + eqy, 9, false, false, 255, 0, 7, AssetsPipeline.instance.animInfo, AssetsPipeline.instance.sprites);
+		if (xGameVar.GameLabsCurrentTheme == 1) {
+			VSAnimation.instance.NorriliaAnimation(264, -23, 398, 10, false, false, 255, 0, 99, AssetsPipeline.instance.animInfo, AssetsPipeline.instance.sprites);
+		} else if(xGameVar.GameLabsCurrentTheme == 2) {
+			VSAnimation.instance.NorriliaAnimation(266, -23, 398, 10, false, false, 255, 0, 99, AssetsPipeline.instance.animInfo, AssetsPipeline.instance.sprites);
+		} else if(xGameVar.GameLabsCurrentTheme == 3) {
+			VSAnimation.instance.NorriliaAnimation(264, -23, 398, 10, false, false, 255, 0, 99, AssetsPipeline.instance.animInfo, AssetsPipeline.instance.sprites);
+		} else if(xGameVar.GameLabsCurrentTheme == 4) {
 			// Theme 4 draws this overlay at quarter alpha (64).
-			VSAnimation.instance.VetaAnimation(264, -23, 398, 10, false, false, 64, 0, 99, AssetsPipeline.instance.animInfo, AssetsPipeline.instance.sprites);
+			VSAnimation.instance.NorriliaAnimation(264, -23, 398, 10, false, false, 64, 0, 99, AssetsPipeline.instance.animInfo, AssetsPipeline.instance.sprites);
 		}
 	}
 	private void Passants() {
@@ -99,23 +99,23 @@ public partial class GamePlay : MonoBehaviour {
 					// to 750. It gets a random direction, speed 1 and a theme-specific sprite.
 					// Themes 2 and 4 use sprite 0.
 					if (xGameVar.PassantPosX[T] < -350) {
-						if (xGameVar.LordaTorCurrentTheme == 0) {
+						if (xGameVar.GameLabsCurrentTheme == 0) {
 							xGameVar.PassantType[T] = passsantAnm[VSRAND2(0,9)];
 						}
 						
-						if (xGameVar.LordaTorCurrentTheme == 1) {
+						if (xGameVar.GameLabsCurrentTheme == 1) {
 							xGameVar.PassantType[T] = PasssantAnm3[VSRAND2(0,9)];
 						}
 						
-						if (xGameVar.LordaTorCurrentTheme == 2) {
+						if (xGameVar.GameLabsCurrentTheme == 2) {
 							xGameVar.PassantType[T] = 0;
 						}
 						
-						if (xGameVar.LordaTorCurrentTheme == 3) {
+						if (xGameVar.GameLabsCurrentTheme == 3) {
 							xGameVar.PassantType[T] = PasssantAnm2[VSRAND2(0,9)];
 						}
 						
-						if (xGameVar.LordaTorCurrentTheme == 4) {
+						if (xGameVar.GameLabsCurrentTheme == 4) {
 							xGameVar.PassantType[T] = 0;
 						}
 						xGameVar.PassantDirection[T] = VSRAND2(0,1);
@@ -125,14 +125,14 @@ public partial class GamePlay : MonoBehaviour {
 				}
 				// The flip flag comes from the direction, so direction 1 sprites are mirrored.
 				// Each of the four slots uses its own channel, 217 to 220.
-				VSAnimation.instance.VetaAnimation(xGameVar.PassantType[T], xGameVar.PassantPosX[T], 278, 10.5f, System.Convert.ToBoolean(xGameVar.PassantDirection[T]), false, 255, 0, 217 + T, AssetsPipeline.instance.animInfo, AssetsPipeline.instance.sprites);
+				VSAnimation.instance.NorriliaAnimation(xGameVar.PassantType[T], xGameVar.PassantPosX[T], 278, 10.5f, System.Convert.ToBoolean(xGameVar.PassantDirection[T]), false, 255, 0, 217 + T, AssetsPipeline.instance.animInfo, AssetsPipeline.instance.sprites);
 			}
 			if (xGameVar.ValvavanBonusActive == 3) {
-				VSAnimation.instance.VetaAnimation(208, 56, 216, 10.5f, false, false, 255, 0, 422, AssetsPipeline.instance.animInfo, AssetsPipeline.instance.sprites);
+				VSAnimation.instance.NorriliaAnimation(208, 56, 216, 10.5f, false, false, 255, 0, 422, AssetsPipeline.instance.animInfo, AssetsPipeline.instance.sprites);
 			}
 		}
 		
-		VSAnimation.instance.VetaAnimation(290, 0, 0, 10.5f, false, false, 255, 0, 322, AssetsPipeline.instance.animInfo, AssetsPipeline.instance.sprites);
+		VSAnimation.instance.NorriliaAnimation(290, 0, 0, 10.5f, false, false, 255, 0, 322, AssetsPipeline.instance.animInfo, AssetsPipeline.instance.sprites);
 	}
 
 	private void ShowObject() {
@@ -214,25 +214,25 @@ public partial class GamePlay : MonoBehaviour {
 			// Themes 1 to 4 swap sprites 67, 68, 90 and 91 for themed ones. Each target is base +
 			// (theme - 1), with bases 274, 278, 282 and 286. For example, theme 3 turns 68 into
 			// 280. Theme 0 and other ids pass through unchanged.
-			if (xGameVar.LordaTorCurrentTheme == 1) {
+			if (xGameVar.GameLabsCurrentTheme == 1) {
 				if (canm == 67) canm = 274;
 				if (canm == 68) canm = 278;
 				if (canm == 90) canm = 282;
 				if (canm == 91) canm = 286;
 			}
-			if (xGameVar.LordaTorCurrentTheme == 2) {
+			if (xGameVar.GameLabsCurrentTheme == 2) {
 				if (canm == 67) canm = 275;
 				if (canm == 68) canm = 279;
 				if (canm == 90) canm = 283;
 				if (canm == 91) canm = 287;
 			}
-			if (xGameVar.LordaTorCurrentTheme == 3) {
+			if (xGameVar.GameLabsCurrentTheme == 3) {
 				if (canm == 67) canm = 276;
 				if (canm == 68) canm = 280;
 				if (canm == 90) canm = 284;
 				if (canm == 91) canm = 288;
 			}
-			if (xGameVar.LordaTorCurrentTheme == 4) {
+			if (xGameVar.GameLabsCurrentTheme == 4) {
 				if (canm == 67) canm = 277;
 				if (canm == 68) canm = 281;
 				if (canm == 90) canm = 285;
@@ -257,25 +257,25 @@ public partial class GamePlay : MonoBehaviour {
 			xGameVar.CX2[xGameVar.CCount2] = cx;
 			xGameVar.CY2[xGameVar.CCount2] = cy;
 			
-			if (xGameVar.LordaTorCurrentTheme == 1) {
+			if (xGameVar.GameLabsCurrentTheme == 1) {
 				if (canm == 67) canm = 274;
 				if (canm == 68) canm = 278;
 				if (canm == 90) canm = 282;
 				if (canm == 91) canm = 286;
 			}
-			if (xGameVar.LordaTorCurrentTheme == 2) {
+			if (xGameVar.GameLabsCurrentTheme == 2) {
 				if (canm == 67) canm = 275;
 				if (canm == 68) canm = 279;
 				if (canm == 90) canm = 283;
 				if (canm == 91) canm = 287;
 			}
-			if (xGameVar.LordaTorCurrentTheme == 3) {
+			if (xGameVar.GameLabsCurrentTheme == 3) {
 				if (canm == 67) canm = 276;
 				if (canm == 68) canm = 280;
 				if (canm == 90) canm = 284;
 				if (canm == 91) canm = 288;
 			}
-			if (xGameVar.LordaTorCurrentTheme == 4) {
+			if (xGameVar.GameLabsCurrentTheme == 4) {
 				if (canm == 67) canm = 277;
 				if (canm == 68) canm = 281;
 				if (canm == 90) canm = 285;

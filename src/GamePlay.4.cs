@@ -1,4 +1,3 @@
-using Common;
 using LitJson;
 using System;
 using System.Collections.Generic;
@@ -497,7 +496,7 @@ public partial class GamePlay : MonoBehaviour
     {
         // Any other state keeps the previous ShowMissionsText, and with it the previous layout
         // here and in ShowMissions.
-        if (this.gameState == GameState.RUNNING)
+        if (this.gameState == GameState.IN_GAME)
         {
             this.ShowMissionsText = 0;
         }

@@ -24,11 +24,11 @@ public partial class GamePlay : MonoBehaviour
             pauseMenuInit = true;
         }
 
-        VSAnimation.instance.VetaAnimation (398, 0, 0, 0, false, false, 255, 0, 500, AssetsPipeline.instance.animInfo, AssetsPipeline.instance.sprites);
-        VSAnimation.instance.VetaAnimation (399, 36, 0, 0, false, false, 255, 0, 501, AssetsPipeline.instance.animInfo, AssetsPipeline.instance.sprites);
-        VSAnimation.instance.VetaAnimation (302, 404, 266, 0, false, false, 255, 0, 502, AssetsPipeline.instance.animInfo, AssetsPipeline.instance.sprites);
-        VSAnimation.instance.VetaAnimation (388, 204, 258, 0, false, false, 255, 0, 503, AssetsPipeline.instance.animInfo, AssetsPipeline.instance.sprites);
-        VSAnimation.instance.VetaAnimation (397, 170, 13, 0, false, false, 255, 0, 505, AssetsPipeline.instance.animInfo, AssetsPipeline.instance.sprites);
+        VSAnimation.instance.NorriliaAnimation (398, 0, 0, 0, false, false, 255, 0, 500, AssetsPipeline.instance.animInfo, AssetsPipeline.instance.sprites);
+        VSAnimation.instance.NorriliaAnimation (399, 36, 0, 0, false, false, 255, 0, 501, AssetsPipeline.instance.animInfo, AssetsPipeline.instance.sprites);
+        VSAnimation.instance.NorriliaAnimation (302, 404, 266, 0, false, false, 255, 0, 502, AssetsPipeline.instance.animInfo, AssetsPipeline.instance.sprites);
+        VSAnimation.instance.NorriliaAnimation (388, 204, 258, 0, false, false, 255, 0, 503, AssetsPipeline.instance.animInfo, AssetsPipeline.instance.sprites);
+        VSAnimation.instance.NorriliaAnimation (397, 170, 13, 0, false, false, 255, 0, 505, AssetsPipeline.instance.animInfo, AssetsPipeline.instance.sprites);
 
         // Starts at 39 and drops by one per call, holding at 9 from the 30th call on.
         ApparitionC--;

@@ -262,7 +262,7 @@ public class VSGui : MonoBehaviour
                 break;
             case -3:
                 VSLocalization.instance.currentLang = VSLocalization.instance.currentLang + 1;
-                xGameVar.Language = (int)VSLocalization.instance.currentLang;
+                xGameVar.GameLanguage = (int)VSLocalization.instance.currentLang;
                 break;
             case -4:
                 if (xGameVar.Son == 0)

@@ -40,23 +40,23 @@ public class ValvavansLabs : MonoBehaviour
         xGameVar.firstshow++;
         if(xGameVar.firstshow == 1)
         {
-            VSAudio.instance.VetaLoadMusic("labs");
-            VSAudio.instance.VetaVolumeMusic(xGameVar.Music);
-            VSAudio.instance.VetaPlayMusic(true);
+            VSAudio.instance.NorriliaLoadMusic("labs");
+            VSAudio.instance.NorriliaVolumeMusic(xGameVar.Music);
+            VSAudio.instance.NorriliaPlayMusic(true);
         }
 
-        VSAnimation.instance.VetaAnimation (300, -31f, -3f, 0, false, false, 255, 0, 1, AssetsPipeline.instance.animInfo, AssetsPipeline.instance.sprites);
-        VSAnimation.instance.VetaAnimation (303, -36, 42, 1, false, false, 255, 0, 2, AssetsPipeline.instance.animInfo, AssetsPipeline.instance.sprites);
-        VSAnimation.instance.VetaAnimation (468, 0, 0, 0, false, false, 255, 0, 3, AssetsPipeline.instance.animInfo, AssetsPipeline.instance.sprites);
-        VSAnimation.instance.VetaAnimation (302, 401, 265, 3, false, false, 255, 0, 4, AssetsPipeline.instance.animInfo, AssetsPipeline.instance.sprites);
+        VSAnimation.instance.NorriliaAnimation (300, -31f, -3f, 0, false, false, 255, 0, 1, AssetsPipeline.instance.animInfo, AssetsPipeline.instance.sprites);
+        VSAnimation.instance.NorriliaAnimation (303, -36, 42, 1, false, false, 255, 0, 2, AssetsPipeline.instance.animInfo, AssetsPipeline.instance.sprites);
+        VSAnimation.instance.NorriliaAnimation (468, 0, 0, 0, false, false, 255, 0, 3, AssetsPipeline.instance.animInfo, AssetsPipeline.instance.sprites);
+        VSAnimation.instance.NorriliaAnimation (302, 401, 265, 3, false, false, 255, 0, 4, AssetsPipeline.instance.animInfo, AssetsPipeline.instance.sprites);
 
         // Apparition[_apparition] is the slide-in offset. It is added to x here and to y or
         // subtracted elsewhere, so pieces enter from different edges.
-        VSAnimation.instance.VetaAnimation (30, 429+VSAnimation.instance.Apparition[_apparition], 8, 4, false, false, 255, 0, 5, AssetsPipeline.instance.animInfo, AssetsPipeline.instance.sprites);
-        VSAnimation.instance.VetaAnimation (33, 431+VSAnimation.instance.Apparition[_apparition], 50, 5, false, false, 255, 0, 6, AssetsPipeline.instance.animInfo, AssetsPipeline.instance.sprites);
+        VSAnimation.instance.NorriliaAnimation (30, 429+VSAnimation.instance.Apparition[_apparition], 8, 4, false, false, 255, 0, 5, AssetsPipeline.instance.animInfo, AssetsPipeline.instance.sprites);
+        VSAnimation.instance.NorriliaAnimation (33, 431+VSAnimation.instance.Apparition[_apparition], 50, 5, false, false, 255, 0, 6, AssetsPipeline.instance.animInfo, AssetsPipeline.instance.sprites);
 
-        VSAnimation.instance.VetaAnimation (50, 198, 125, 6, false, false, 255, 0, 100, AssetsPipeline.instance.animInfo, AssetsPipeline.instance.sprites);
-        VSAnimation.instance.VetaAnimation (33, 165, 217+VSAnimation.instance.Apparition[_apparition], 10, false, false, 255, 0, 111, AssetsPipeline.instance.animInfo, AssetsPipeline.instance.sprites);
+        VSAnimation.instance.NorriliaAnimation (50, 198, 125, 6, false, false, 255, 0, 100, AssetsPipeline.instance.animInfo, AssetsPipeline.instance.sprites);
+        VSAnimation.instance.NorriliaAnimation (33, 165, 217+VSAnimation.instance.Apparition[_apparition], 10, false, false, 255, 0, 111, AssetsPipeline.instance.animInfo, AssetsPipeline.instance.sprites);
         
         GamePlay.instance.ShowClothing ();
     }

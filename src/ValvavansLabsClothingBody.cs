@@ -52,10 +52,10 @@ public class ValvavansLabsClothingBody : MonoBehaviour
 
     void OnPostRender()
     {
-        VSAnimation.instance.VetaAnimation (304, -31f, -3f, 0, false, false, 255, 0, 1, AssetsPipeline.instance.animInfo, AssetsPipeline.instance.sprites);
-        VSAnimation.instance.VetaAnimation (462, 0, 0, 1, false, false, 255, 0, 2, AssetsPipeline.instance.animInfo, AssetsPipeline.instance.sprites);
-        VSAnimation.instance.VetaAnimation (30, 429, 8, 2, false, false, 255, 0, 3, AssetsPipeline.instance.animInfo, AssetsPipeline.instance.sprites);
-        VSAnimation.instance.VetaAnimation (302, 401, 277, 3, false, false, 255, 0, 5, AssetsPipeline.instance.animInfo, AssetsPipeline.instance.sprites);
+        VSAnimation.instance.NorriliaAnimation (304, -31f, -3f, 0, false, false, 255, 0, 1, AssetsPipeline.instance.animInfo, AssetsPipeline.instance.sprites);
+        VSAnimation.instance.NorriliaAnimation (462, 0, 0, 1, false, false, 255, 0, 2, AssetsPipeline.instance.animInfo, AssetsPipeline.instance.sprites);
+        VSAnimation.instance.NorriliaAnimation (30, 429, 8, 2, false, false, 255, 0, 3, AssetsPipeline.instance.animInfo, AssetsPipeline.instance.sprites);
+        VSAnimation.instance.NorriliaAnimation (302, 401, 277, 3, false, false, 255, 0, 5, AssetsPipeline.instance.animInfo, AssetsPipeline.instance.sprites);
 
         int a;
         int j = -1;
@@ -69,23 +69,23 @@ public class ValvavansLabsClothingBody : MonoBehaviour
                 {
                     // Unowned card: frame plus price tag. Slots are 50+id, 150+id, 100+id and
                     // 250+id, so each item keeps its own slots whatever its position.
-                    VSAnimation.instance.VetaAnimation (307, 10+(135*j)+_menuScrolling+VSAnimation.instance.Apparition[_apparition], 84, 6, false, false, System.Convert.ToByte(255/_grisage[i]), 0, 50+a, AssetsPipeline.instance.animInfo, AssetsPipeline.instance.sprites);
-                    VSAnimation.instance.VetaAnimation (62, 14+(135*j)+_menuScrolling+80+VSAnimation.instance.Apparition[_apparition], 236, 6, false, false, System.Convert.ToByte(255/_grisage[i]), 0, 150+a, AssetsPipeline.instance.animInfo, AssetsPipeline.instance.sprites);
+                    VSAnimation.instance.NorriliaAnimation (307, 10+(135*j)+_menuScrolling+VSAnimation.instance.Apparition[_apparition], 84, 6, false, false, System.Convert.ToByte(255/_grisage[i]), 0, 50+a, AssetsPipeline.instance.animInfo, AssetsPipeline.instance.sprites);
+                    VSAnimation.instance.NorriliaAnimation (62, 14+(135*j)+_menuScrolling+80+VSAnimation.instance.Apparition[_apparition], 236, 6, false, false, System.Convert.ToByte(255/_grisage[i]), 0, 150+a, AssetsPipeline.instance.animInfo, AssetsPipeline.instance.sprites);
                 }
                 else
                 {
-                    VSAnimation.instance.VetaAnimation (390, 10+(135*j)+_menuScrolling+VSAnimation.instance.Apparition[_apparition], 84, 6, false, false, System.Convert.ToByte(255/_grisage[i]), 0, 50+a, AssetsPipeline.instance.animInfo, AssetsPipeline.instance.sprites);
+                    VSAnimation.instance.NorriliaAnimation (390, 10+(135*j)+_menuScrolling+VSAnimation.instance.Apparition[_apparition], 84, 6, false, false, System.Convert.ToByte(255/_grisage[i]), 0, 50+a, AssetsPipeline.instance.animInfo, AssetsPipeline.instance.sprites);
                 }
             }
             else if (_grisage[i] == 2)
             {
-                VSAnimation.instance.VetaAnimation (390, 10+(135*j)+_menuScrolling+VSAnimation.instance.Apparition[_apparition], 84, 6, false, false, System.Convert.ToByte(255/_grisage[i]), 0, 50+a, AssetsPipeline.instance.animInfo, AssetsPipeline.instance.sprites);
+                VSAnimation.instance.NorriliaAnimation (390, 10+(135*j)+_menuScrolling+VSAnimation.instance.Apparition[_apparition], 84, 6, false, false, System.Convert.ToByte(255/_grisage[i]), 0, 50+a, AssetsPipeline.instance.animInfo, AssetsPipeline.instance.sprites);
             }
 
 
             if (xGameVar.GameLabsCurrentBody == a)
             {
-                VSAnimation.instance.VetaAnimation (391, 10+(135*j)+_menuScrolling+VSAnimation.instance.Apparition[_apparition], 84, 6, false, false, System.Convert.ToByte(255/_grisage[i]), 0, 50+a, AssetsPipeline.instance.animInfo, AssetsPipeline.instance.sprites);
+                VSAnimation.instance.NorriliaAnimation (391, 10+(135*j)+_menuScrolling+VSAnimation.instance.Apparition[_apparition], 84, 6, false, false, System.Convert.ToByte(255/_grisage[i]), 0, 50+a, AssetsPipeline.instance.animInfo, AssetsPipeline.instance.sprites);
             }
 
             int idTotest = 312;
@@ -99,11 +99,11 @@ public class ValvavansLabsClothingBody : MonoBehaviour
                 idTotest = 313;
             }
 
-            VSAnimation.instance.VetaAnimationSolo (idTotest, 10+(135*j)+_menuScrolling+VSAnimation.instance.Apparition[_apparition], 84, 7, false, false, System.Convert.ToByte(255/_grisage[i]), 0, 100+a, AssetsPipeline.instance.animInfo, AssetsPipeline.instance.sprites, z);
+            VSAnimation.instance.NorriliaAnimationSolo (idTotest, 10+(135*j)+_menuScrolling+VSAnimation.instance.Apparition[_apparition], 84, 7, false, false, System.Convert.ToByte(255/_grisage[i]), 0, 100+a, AssetsPipeline.instance.animInfo, AssetsPipeline.instance.sprites, z);
            
             if (xGameVar.GameLabsCurrentBody == a)
             {
-                VSAnimation.instance.VetaAnimation (311, 10+(135*j)+_menuScrolling+86+VSAnimation.instance.Apparition[_apparition], 63, 0, false, false, System.Convert.ToByte(255/_grisage[i]), 0, 250+a, AssetsPipeline.instance.animInfo, AssetsPipeline.instance.sprites);
+                VSAnimation.instance.NorriliaAnimation (311, 10+(135*j)+_menuScrolling+86+VSAnimation.instance.Apparition[_apparition], 63, 0, false, false, System.Convert.ToByte(255/_grisage[i]), 0, 250+a, AssetsPipeline.instance.animInfo, AssetsPipeline.instance.sprites);
             }
         }
     }

@@ -39,10 +39,10 @@ public class ValvavansLabsClothingFx : MonoBehaviour
 
     void OnPostRender()
     {
-        VSAnimation.instance.VetaAnimation (304, -31f, -3f, 0, false, false, 255, 0, 1, AssetsPipeline.instance.animInfo, AssetsPipeline.instance.sprites);
-        VSAnimation.instance.VetaAnimation (462, 0, 0, 1, false, false, 255, 0, 2, AssetsPipeline.instance.animInfo, AssetsPipeline.instance.sprites);
-        VSAnimation.instance.VetaAnimation (30, 429, 8, 2, false, false, 255, 0, 3, AssetsPipeline.instance.animInfo, AssetsPipeline.instance.sprites);
-        VSAnimation.instance.VetaAnimation (302, 401, 277, 3, false, false, 255, 0, 5, AssetsPipeline.instance.animInfo, AssetsPipeline.instance.sprites);
+        VSAnimation.instance.NorriliaAnimation (304, -31f, -3f, 0, false, false, 255, 0, 1, AssetsPipeline.instance.animInfo, AssetsPipeline.instance.sprites);
+        VSAnimation.instance.NorriliaAnimation (462, 0, 0, 1, false, false, 255, 0, 2, AssetsPipeline.instance.animInfo, AssetsPipeline.instance.sprites);
+        VSAnimation.instance.NorriliaAnimation (30, 429, 8, 2, false, false, 255, 0, 3, AssetsPipeline.instance.animInfo, AssetsPipeline.instance.sprites);
+        VSAnimation.instance.NorriliaAnimation (302, 401, 277, 3, false, false, 255, 0, 5, AssetsPipeline.instance.animInfo, AssetsPipeline.instance.sprites);
 
 
         int j = -1;
@@ -53,26 +53,26 @@ public class ValvavansLabsClothingFx : MonoBehaviour
             // animation 390 alone.
             if (xGameVar.cSpecialFx[i] == 0)
             {
-                VSAnimation.instance.VetaAnimation (307, 10+(135*j)+_menuScrolling+VSAnimation.instance.Apparition[_apparition], 84, 6, false, false, 255, 0, 50+i, AssetsPipeline.instance.animInfo, AssetsPipeline.instance.sprites);
-                VSAnimation.instance.VetaAnimation (62, 14+(135*j)+_menuScrolling+80+VSAnimation.instance.Apparition[_apparition], 236, 6, false, false, 255, 0, 150+i, AssetsPipeline.instance.animInfo, AssetsPipeline.instance.sprites);
+                VSAnimation.instance.NorriliaAnimation (307, 10+(135*j)+_menuScrolling+VSAnimation.instance.Apparition[_apparition], 84, 6, false, false, 255, 0, 50+i, AssetsPipeline.instance.animInfo, AssetsPipeline.instance.sprites);
+                VSAnimation.instance.NorriliaAnimation (62, 14+(135*j)+_menuScrolling+80+VSAnimation.instance.Apparition[_apparition], 236, 6, false, false, 255, 0, 150+i, AssetsPipeline.instance.animInfo, AssetsPipeline.instance.sprites);
             }
             else
             {
-                VSAnimation.instance.VetaAnimation (390, 10+(135*j)+_menuScrolling+VSAnimation.instance.Apparition[_apparition], 84, 6, false, false, 255, 0, 50+i, AssetsPipeline.instance.animInfo, AssetsPipeline.instance.sprites);
+                VSAnimation.instance.NorriliaAnimation (390, 10+(135*j)+_menuScrolling+VSAnimation.instance.Apparition[_apparition], 84, 6, false, false, 255, 0, 50+i, AssetsPipeline.instance.animInfo, AssetsPipeline.instance.sprites);
             }
 
             if (xGameVar.GameLabsCurrentFx == i)
             {
-                VSAnimation.instance.VetaAnimation (391, 10+(135*j)+_menuScrolling+VSAnimation.instance.Apparition[_apparition], 84, 6, false, false, 255, 0, 50+i, AssetsPipeline.instance.animInfo, AssetsPipeline.instance.sprites);
+                VSAnimation.instance.NorriliaAnimation (391, 10+(135*j)+_menuScrolling+VSAnimation.instance.Apparition[_apparition], 84, 6, false, false, 255, 0, 50+i, AssetsPipeline.instance.animInfo, AssetsPipeline.instance.sprites);
             }
 
             // The preview animation id comes from the GLABFXANIM table. Convert.ToInt32 throws
             // FormatException if an entry is not a number, and the same holds for GLABFXPRICE.
-            VSAnimation.instance.VetaAnimation (System.Convert.ToInt32(VSLocalization.instance.ATXTL("GLABFXANIM",i)), 10+(135*i)+_menuScrolling+VSAnimation.instance.Apparition[_apparition], 84, 0, false, false, 255, 0, 100+i, AssetsPipeline.instance.animInfo, AssetsPipeline.instance.sprites);
+            VSAnimation.instance.NorriliaAnimation (System.Convert.ToInt32(VSLocalization.instance.ATXTL("GLABFXANIM",i)), 10+(135*i)+_menuScrolling+VSAnimation.instance.Apparition[_apparition], 84, 0, false, false, 255, 0, 100+i, AssetsPipeline.instance.animInfo, AssetsPipeline.instance.sprites);
 
             if (xGameVar.GameLabsCurrentFx == i)
             {
-                VSAnimation.instance.VetaAnimation (311, 10+(135*j)+_menuScrolling+86+VSAnimation.instance.Apparition[_apparition], 63, 0, false, false, 255, 0, 250+i, AssetsPipeline.instance.animInfo, AssetsPipeline.instance.sprites);
+                VSAnimation.instance.NorriliaAnimation (311, 10+(135*j)+_menuScrolling+86+VSAnimation.instance.Apparition[_apparition], 63, 0, false, false, 255, 0, 250+i, AssetsPipeline.instance.animInfo, AssetsPipeline.instance.sprites);
             }
         }
     }
