@@ -25,7 +25,10 @@ public class VSServerTime : MonoBehaviour
         }
     }
 
-    private const string _url = "http://time.example/gettime.php";
+    /// <summary>
+    /// The time server; a run or a test points it at a server of its own.
+    /// </summary>
+    public string url = "http://time.example/gettime.php";
 
     public const int kNoConnectionToServerTime = -99999999;
 
@@ -67,7 +70,7 @@ public class VSServerTime : MonoBehaviour
 
     IEnumerator makeRequest()
     {
-        _www = new WWW(_url);
+        _www = new WWW(url);
         yield return _www;
         
         // A null or empty error both count as success.
