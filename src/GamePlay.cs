@@ -299,6 +299,9 @@ public partial class GamePlay : MonoBehaviour {
 
 	private void Update()
 	{
+		// Before the pause test, as OnGUI keeps advancing a pop-up shown over the pause screen.
+		MissionTesting();
+		norriliaAchievementsUpdate();
 		// While paused, only the pause buttons are handled. The early return stops the pause,
 		// intro and end-screen input below from running.
 		if (gameState == GameState.IN_PAUSE)
