@@ -28,29 +28,24 @@ public class AlertView : MonoBehaviour
     {
         if (Event.current.type.Equals(EventType.Repaint))
         {
+            Rect[] buttons = nButton == 1 ? new Rect[] { _centreButton } : new Rect[] { _leftButton, _rightButton };
+            for (int btn = 0; btn < buttons.Length; btn++)
+            {
+                if (Input.touchCount > 0 && Input.touches[0].phase == TouchPhase.Ended && buttons[btn].Contains(VSGui.instance.mouseWithRatio))
+                {
+                    enabled = false;
+                    VSGui.instance.inAlertView = false;
+                    callback(btn);
+                    return;
+                }
+            }
             VSGui.instance.DrawQuad(new Rect(100, 60, 280, 200), new Color(0, 0, 0, 0.8f));
             VSGui.instance.VSLabel(240, 80, 25, title, new Color(1, 1, 0));
             VSGui.instance.VSLabel(240, 130, 18, message);
-            if (nButton == 1)
+            for (int btn = 0; btn < buttons.Length; btn++)
             {
-                AlertButton(_centreButton, btn1, 0);
+                VSGui.instance.VSLabel(buttons[btn].x + buttons[btn].width / 2, buttons[btn].y + 10, 22, btn == 0 ? btn1 : btn2);
             }
-            else
-            {
-                AlertButton(_leftButton, btn1, 0);
-                AlertButton(_rightButton, btn2, 1);
-            }
-        }
-    }
-
-    private void AlertButton(Rect rect, string caption, int btn)
-    {
-        VSGui.instance.VSLabel(rect.x + rect.width / 2, rect.y + 10, 22, caption);
-        if (Input.touchCount > 0 && Input.touches[0].phase == TouchPhase.Ended && rect.Contains(VSGui.instance.mouseWithRatio))
-        {
-            enabled = false;
-            VSGui.instance.inAlertView = false;
-            callback(btn);
         }
     }
 }
