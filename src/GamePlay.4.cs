@@ -347,10 +347,10 @@ public partial class GamePlay : MonoBehaviour
     {
         float offsetX = 0f;
         float offsetY = 0f;
-        // Coins get the same padding (42 shows "0042"); lasagnas use three digits (5 shows "005",
-        // 0 or less "000").
-        this.pieces = ((xGameVar.LevelCurrentCoin <= 1000) ? ((xGameVar.LevelCurrentCoin <= 100) ? ((xGameVar.LevelCurrentCoin <= 10) ? ((xGameVar.LevelCurrentCoin <= 1) ? "0000" : "000" + xGameVar.LevelCurrentCoin) : ("00" + xGameVar.LevelCurrentCoin)) : ("0" + xGameVar.LevelCurrentCoin)) : xGameVar.LevelCurrentCoin.ToString());
-        this.lasagnes = ((xGameVar.LasagneCount <= 100) ? ((xGameVar.LasagneCount <= 10) ? ((xGameVar.LasagneCount <= 0) ? "000" : ("00" + xGameVar.LasagneCount)) : ("0" + xGameVar.LasagneCount)) : xGameVar.LasagneCount.ToString());
+        // Coins get four digits (1 shows "0001", 42 shows "0042"); lasagnas use three digits (5
+        // shows "005", 10 shows "010", 0 or less "000").
+        this.pieces = ((xGameVar.LevelCurrentCoin < 1000) ? ((xGameVar.LevelCurrentCoin < 100) ? ((xGameVar.LevelCurrentCoin < 10) ? ((xGameVar.LevelCurrentCoin < 1) ? "0000" : "000" + xGameVar.LevelCurrentCoin) : ("00" + xGameVar.LevelCurrentCoin)) : ("0" + xGameVar.LevelCurrentCoin)) : xGameVar.LevelCurrentCoin.ToString());
+        this.lasagnes = ((xGameVar.LasagneCount < 100) ? ((xGameVar.LasagneCount < 10) ? ((xGameVar.LasagneCount <= 0) ? "000" : ("00" + xGameVar.LasagneCount)) : ("0" + xGameVar.LasagneCount)) : xGameVar.LasagneCount.ToString());
         VSAnimation.instance.NorriliaAnimation(12, 32f + offsetX, 12f + xGameVar.ValvavanPosY, 0f, false, false, 255, 0, 430, AssetsPipeline.instance.animInfo, AssetsPipeline.instance.sprites);
         VSAnimation.instance.NorriliaAnimation(365, 0f + offsetX, -10f + offsetY, 0f, false, false, 255, 0, 50, AssetsPipeline.instance.animInfo, AssetsPipeline.instance.sprites);
         VSAnimation.instance.NorriliaAnimation(30, 390f + offsetX, -1f + offsetY, 0f, false, false, 255, 0, 51, AssetsPipeline.instance.animInfo, AssetsPipeline.instance.sprites);
