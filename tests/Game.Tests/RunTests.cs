@@ -84,6 +84,7 @@ public class RunTests
             report.GetRange(2, 5));
         Assert.Contains("107", report);
         Assert.Contains("Replay", report);
+        Assert.Equal("scene 0", play.Run("key escape")[0]);
     }
 
     [Fact]
