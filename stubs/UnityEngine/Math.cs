@@ -15,9 +15,6 @@ namespace UnityEngine
             this.y = y;
         }
 
-        public static Vector2 operator +(Vector2 a, Vector2 b) { return new Vector2(a.x + b.x, a.y + b.y); }
-        public static Vector2 operator -(Vector2 a, Vector2 b) { return new Vector2(a.x - b.x, a.y - b.y); }
-
         public override string ToString()
         {
             return string.Format(CultureInfo.InvariantCulture, "({0:F1}, {1:F1})", x, y);
