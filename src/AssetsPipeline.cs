@@ -27,7 +27,7 @@ public class AssetsPipeline : MonoBehaviour
         }
         _instance = this;
 
-        TextAsset textAsset = (TextAsset)Resources.Load("animInfo.json", typeof(TextAsset));
+        TextAsset textAsset = (TextAsset)Resources.Load("animInfo", typeof(TextAsset));
         animInfo = JsonMapper.ToObject(textAsset.ToString());
         Resources.UnloadAsset(textAsset);
 

@@ -154,7 +154,7 @@ public class VSLocalization : MonoBehaviour
     {
         string contents = string.Empty;
         TextAsset textAsset;
-        textAsset = (TextAsset)Resources.Load("langConfig.json", typeof(TextAsset));
+        textAsset = (TextAsset)Resources.Load("langConfig", typeof(TextAsset));
         // The text is copied out before the asset is unloaded.
         contents = textAsset.ToString();
         Resources.UnloadAsset(textAsset);
@@ -260,8 +260,8 @@ public class VSLocalization : MonoBehaviour
         LoadConfigLang();
 
 
-        // For example, FR loads "Localization/txt_fr.json".
-        string aFileName = "txt_" + Convert.ToString(_currentLang).ToLower()+".json";
+        // For example, FR loads "Localization/txt_fr".
+        string aFileName = "txt_" + Convert.ToString(_currentLang).ToLower();
         TextAsset textAsset;
         textAsset = (TextAsset)Resources.Load("Localization/" + aFileName, typeof(TextAsset));
         _root = JsonMapper.ToObject(textAsset.ToString());
