@@ -188,7 +188,7 @@ public class ValvavansLabsClothingBody : MonoBehaviour
             VSGui.instance.VSLabel (420, 10-VSAnimation.instance.Apparition[_apparition], 25, ""+xGameVar.TotalCoins, TextAnchor.MiddleRight);
 
             int a;
-            for (int i = 1; i < scrollbuttons.Length; i++)
+            for (int i = 0; i < scrollbuttons.Length; i++)
             {
                 a = _translate[i];
 

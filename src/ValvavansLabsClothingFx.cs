@@ -151,7 +151,7 @@ public class ValvavansLabsClothingFx : MonoBehaviour
             VSGui.instance.VSLabel (227, 25-VSAnimation.instance.Apparition[_apparition], 20, VSLocalization.instance.TXTL ("VALVAVANLABSTITLE", "SPECIALFX"));
             VSGui.instance.VSLabel (420, 10-VSAnimation.instance.Apparition[_apparition], 25, ""+xGameVar.TotalCoins, TextAnchor.MiddleRight);
 
-            for (int i = 1; i < scrollbuttons.Length; i++)
+            for (int i = 0; i < scrollbuttons.Length; i++)
             {
                 VSGui.instance.VSLabel (65+_menuScrolling+(135*i)+VSAnimation.instance.Apparition[_apparition], 205, 14, VSLocalization.instance.ATXTL ("GLABFXARRAY", i));
                 if(xGameVar.cSpecialFx[i] == 0)

@@ -145,8 +145,7 @@ public class ValvavansLabsClothingHead : MonoBehaviour {
 			VSGui.instance.VSLabel(227,25-VSAnimation.instance.Apparition[_apparition],20,VSLocalization.instance.TXTL("VALVAVANLABSTITLE","CLOTHINGHEAD"));
 			VSGui.instance.VSLabel(420,10-VSAnimation.instance.Apparition[_apparition],25,""+xGameVar.TotalCoins,TextAnchor.LowerRight);
 			int i_tmp;
-			// Starts at 1, so slot 0 gets no name or price label.
-			for(int i=1; i < scrollbuttons.Length; i++) {
+			for(int i=0; i < scrollbuttons.Length; i++) {
 				i_tmp = _translate[i];
 				if(_grisage[i]!=2){
 				VSGui.instance.VSLabel(65+_menuScrolling+135*i+VSAnimation.instance.Apparition[_apparition],205,14,VSLocalization.instance.ATXTL("GLABHEADARRAY",i_tmp));

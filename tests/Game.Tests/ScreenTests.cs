@@ -19,6 +19,7 @@ public class ScreenTests
         for (int shop = 0; shop < 4; shop++)
         {
             Assert.Equal("scene " + (5 + shop), play.Run("tap 80 " + ys[shop])[0]);
+            Assert.Contains("Classic", play.Run("wait 40"));
             Assert.Equal("scene 1", play.Run("tap 400 295")[0]);
         }
     }
