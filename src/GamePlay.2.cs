@@ -71,7 +71,7 @@ public partial class GamePlay : MonoBehaviour {
                 if (xGameVar.ValvavanMouvement == 0 || xGameVar.ValvavanMouvement == 3)
                 {
                     firsttouch++;
-                    if (firsttouch != 0)
+                    if (firsttouch == 1)
                     {
                         VSAudio.instance.NorriliaPlaySound(15, 160, 240, xGameVar.Son / 4);
                         VSAudio.instance.NorriliaPlaySound(34, 160, 240, xGameVar.Son / 2);

@@ -1,4 +1,6 @@
 using System;
+using System.Reflection;
+using UnityEngine;
 using Xunit;
 
 /// <summary>
@@ -119,6 +121,23 @@ public class RunTests
         Assert.Equal(2, xGameVar.ValvavanBonusActive);
         Assert.Equal(new float[] { 1, 1, 1 }, xGameVar.StartSuperSkate);
         Assert.Equal("music Music/bonus2", report[1]);
+
+        // A touch held while falling plays the jump sounds once.
+        AudioSource sounds = (AudioSource)typeof(VSAudio).GetField("_sounds", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(VSAudio.instance);
+        float groundY = xGameVar.ValvavanPosY;
+        xGameVar.ValvavanPosY = 100;
+        xGameVar.ValvavanMouvement = 3;
+        Input.SetTouch(TouchPhase.Began, new Vector2(200, 170));
+        Engine.RunFrame();
+        AudioClip jump = sounds.lastOneShot;
+        Assert.Equal("Sounds/34", jump.name);
+        Input.SetTouch(TouchPhase.Stationary, new Vector2(200, 170));
+        Engine.RunFrame();
+        Engine.RunFrame();
+        Input.ClearTouch();
+        Assert.Same(jump, sounds.lastOneShot);
+        xGameVar.ValvavanPosY = groundY;
+        xGameVar.ValvavanMouvement = 0;
 
         Runner.Put(67, 3, 70, 240);
         play.Run("wait 1");
