@@ -60,6 +60,8 @@ public class VSGui : MonoBehaviour
 	private float           _timer;
 	
 	private bool            _hoverAButton;
+
+	private Texture2D       _quadTexture;
 	
 	public bool             inAlertView = false;
 	
@@ -121,7 +123,10 @@ public class VSGui : MonoBehaviour
     public void DrawQuad(Rect position, Color color) {
         GUI.matrix = Matrix4x4.TRS(new Vector3(VSAnimation.instance.ratioW, VSAnimation.instance.ratioW), Quaternion.identity,new Vector3(VSAnimation.instance.ratioW, VSAnimation.instance.ratioW, 1));
 
-        Texture2D texture = new Texture2D(1,1);
+        // One texture serves every call; only its colour changes.
+        if (_quadTexture == null)
+            _quadTexture = new Texture2D(1,1);
+        Texture2D texture = _quadTexture;
         texture.SetPixel(0,0,color);
         texture.Apply();
         GUI.skin.box.normal.background = texture;

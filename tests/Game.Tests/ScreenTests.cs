@@ -32,6 +32,9 @@ public class ScreenTests
         List<string> alert = play.Run("wait 40", "tap 200 150");
         Assert.Contains("Top Hat", alert);
         Assert.Contains("Do you want to buy it?", alert);
+        Texture2D quad = GUI.skin.box.normal.background;
+        play.Run("wait 1");
+        Assert.Same(quad, GUI.skin.box.normal.background);
         play.Run("tap 180 220");
         Assert.Equal(1, xGameVar.cHead[2]);
         Assert.Equal(900, xGameVar.TotalCoins);
