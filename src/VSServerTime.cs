@@ -73,12 +73,10 @@ public class VSServerTime : MonoBehaviour
         _www = new WWW(url);
         yield return _www;
         
-        // A null or empty error both count as success.
-        if (_www.error == null || (_www.error != null && _www.error.Length == 0))
+        // A null or empty error both count as success, if the body is a bare integer; it is
+        // counted in seconds, since updateTime adds one each second. Any other body is a failure.
+        if ((_www.error == null || (_www.error != null && _www.error.Length == 0)) && long.TryParse(_www.text, out _timeServer))
         {
-            // The body must be a bare integer; it is counted in seconds, since updateTime adds one
-            // each second.
-            _timeServer = Convert.ToInt64(_www.text);
             initCallback(VSSTResult.VSSTResultSuccess, _timeServer);
 
             // The first tick fires immediately, so updateCallback sees the server time plus one at

@@ -26,25 +26,34 @@ public class ServerTimeTests
         }
     }
 
-    [Fact]
-    public void AnswerGivesTheTimeThenOneSecondMoreEachSecond()
+    /// <summary>
+    /// A server on this machine that answers one GET with this body; VSServerTime is pointed at it.
+    /// </summary>
+    static HttpListener Serve(string answer)
     {
-        new Play(1);
         string prefix = "http://127.0.0.1:" + FreePort() + "/";
-        using HttpListener server = new HttpListener();
+        HttpListener server = new HttpListener();
         server.Prefixes.Add(prefix);
         server.Start();
         server.BeginGetContext(result =>
         {
             HttpListenerContext context = server.EndGetContext(result);
-            byte[] body = Encoding.ASCII.GetBytes("3725");
+            byte[] body = Encoding.ASCII.GetBytes(answer);
             context.Response.OutputStream.Write(body, 0, body.Length);
             context.Response.Close();
         }, null);
+        VSServerTime.instance.url = prefix;
+        return server;
+    }
+
+    [Fact]
+    public void AnswerGivesTheTimeThenOneSecondMoreEachSecond()
+    {
+        new Play(1);
+        using HttpListener server = Serve("3725");
 
         long initTime = 0;
         List<long> updates = new List<long>();
-        VSServerTime.instance.url = prefix;
         VSServerTime.instance.init((result, time) => initTime = time, time => updates.Add(time));
         Assert.True(VSServerTime.instance.isInit);
         RunFramesUntil(() => initTime != 0);
@@ -57,7 +66,7 @@ public class ServerTimeTests
     }
 
     [Fact]
-    public void NoServerGivesTheFailureValueAndNoCallbackStartsNothing()
+    public void NoServerOrNoNumberGivesTheFailureValueAndNoCallbackStartsNothing()
     {
         new Play(1);
         VSServerTime.instance.init(null, time => { });
@@ -70,6 +79,12 @@ public class ServerTimeTests
         RunFramesUntil(() => answer != VSSTResult.VSSTResultProgress);
         Assert.Equal(VSSTResult.VSSTResultFailure, answer);
         Assert.Equal(VSServerTime.kNoConnectionToServerTime, initTime);
+
+        answer = VSSTResult.VSSTResultProgress;
+        using HttpListener server = Serve("");
+        VSServerTime.instance.init((result, time) => { answer = result; initTime = time; }, time => { });
+        RunFramesUntil(() => answer != VSSTResult.VSSTResultProgress);
+        Assert.Equal(VSSTResult.VSSTResultFailure, answer);
     }
 
     [Fact]
