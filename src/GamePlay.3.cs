@@ -289,6 +289,9 @@ public partial class GamePlay : MonoBehaviour {
 				xGameVar.CoinsActive2[xGameVar.CCount2] = 1;
 			}
 			xGameVar.CCount2++;
+			if (xGameVar.CCount2 > 50) {
+				xGameVar.CCount2 = 0;
+			}
 		}
 	}
 	#endregion
