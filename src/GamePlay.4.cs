@@ -332,9 +332,9 @@ public partial class GamePlay : MonoBehaviour
     {
         float offsetX = 0f;
         float offsetY = 0f;
-        // Pads the distance by magnitude: 7.5 shows "0007", 250 shows "0250", values over 1000
-        // print as they are, and 1 or less shows "0000".
-        this.meter = ((xGameVar.LevelCurrentMeter <= 1000f) ? ((xGameVar.LevelCurrentMeter <= 100f) ? ((xGameVar.LevelCurrentMeter <= 10f) ? ((xGameVar.LevelCurrentMeter <= 1f) ? "0000" : "000" + (int)xGameVar.LevelCurrentMeter) : ("00" + (int)xGameVar.LevelCurrentMeter)) : ("0" + (int)xGameVar.LevelCurrentMeter)) : ((int)xGameVar.LevelCurrentMeter).ToString());
+        // Pads the distance by magnitude: 7.5 shows "0007", 10 shows "0010", 250 shows "0250",
+        // values from 1000 print as they are, and less than 1 shows "0000".
+        this.meter = ((xGameVar.LevelCurrentMeter < 1000f) ? ((xGameVar.LevelCurrentMeter < 100f) ? ((xGameVar.LevelCurrentMeter < 10f) ? ((xGameVar.LevelCurrentMeter < 1f) ? "0000" : "000" + (int)xGameVar.LevelCurrentMeter) : ("00" + (int)xGameVar.LevelCurrentMeter)) : ("0" + (int)xGameVar.LevelCurrentMeter)) : ((int)xGameVar.LevelCurrentMeter).ToString());
         // Best distance is raised live during the run, not only on the end screen.
         if (xGameVar.LevelCurrentMeter >= xGameVar.Stats_BestDistance)
         {
