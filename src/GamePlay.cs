@@ -411,7 +411,7 @@ public partial class GamePlay : MonoBehaviour {
 				xGameVar.InMoveMapSpeed += 0.135f;
 				xGameVar.ChangeSpeed = 0;
 			}
-			if(xGameVar.InMoveMapSpeed > 15) xGameVar.BSpeed = 15;
+			if(xGameVar.InMoveMapSpeed > 15) xGameVar.InMoveMapSpeed = xGameVar.BSpeed = 15;
 		}
 
 		if(xGameVar.GameAnimation == 5)
