@@ -247,15 +247,15 @@ public partial class GamePlay : MonoBehaviour {
                 {
                     VSAudio.instance.NorriliaPlaySound(29 + VSRAND2(0, 2), 160, 240, xGameVar.Son / 4);
                 }
-                if (xGameVar.GameLabsCurrentTheme == 1)
+                else if (xGameVar.GameLabsCurrentTheme == 1)
                 {
                     VSAudio.instance.NorriliaPlaySound(26 + VSRAND2(0, 2), 160, 240, xGameVar.Son / 4);
                 }
-                if (xGameVar.GameLabsCurrentTheme == 1)
+                else if (xGameVar.GameLabsCurrentTheme == 1)
                 {
                     VSAudio.instance.NorriliaPlaySound(26 + VSRAND2(0, 2), 160, 240, xGameVar.Son / 4);
                 }
-                if (xGameVar.GameLabsCurrentTheme == 0)
+                else if (xGameVar.GameLabsCurrentTheme == 0)
                 {
                     VSAudio.instance.NorriliaPlaySound(29 + VSRAND2(0, 2), 160, 240, xGameVar.Son / 4);
                 }
