@@ -99,6 +99,8 @@ public class VSGui : MonoBehaviour
         if (Input.GetMouseButtonDown(0))
         {
             mouseState.down = true;
+            // A new touch forgets the button pressed by the last one.
+            _currentButtonAction = -1;
             mouseState.up = false;
         }
 
