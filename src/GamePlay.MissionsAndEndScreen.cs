@@ -36,22 +36,22 @@ public partial class GamePlay : MonoBehaviour
                 });
                 if (val2 == 0)
                 {
-                    this.txt5 = ((string)VSLocalization.instance.TXTL("MISSIONS", "MISSIONS")) + " 1";
+                    this.txt5 = VSLocalization.instance.TXTL("MISSIONS", "MISSIONS") + " 1";
                 }
                 else if (val2 == 1)
                 {
-                    this.txt5 = ((string)VSLocalization.instance.TXTL("MISSIONS", "MISSIONS")) + " 2";
+                    this.txt5 = VSLocalization.instance.TXTL("MISSIONS", "MISSIONS") + " 2";
                 }
                 else if (val2 == 2)
                 {
-                    this.txt5 = ((string)VSLocalization.instance.TXTL("MISSIONS", "MISSIONS")) + " 3";
+                    this.txt5 = VSLocalization.instance.TXTL("MISSIONS", "MISSIONS") + " 3";
                 }
                 // A mission id packs a group and an entry as group * 9 + entry, matching the
                 // offsets added in initMissions; id 22 reads ARRAYMISSIONS[2][4].
                 int index = xGameVar.Mission[val2] / 9;
                 int index2 = xGameVar.Mission[val2] % 9;
                 VSAudio.instance.NorriliaPlaySound(18, 160f, 240f, xGameVar.Son / 2);
-                this.norriliaAchievementAdd(334, this.txt5, (string)jsonData[index][index2]["TITLE"], (string)VSLocalization.instance.TXTL("MISSIONS", "COMPLETED"), 363);
+                this.norriliaAchievementAdd(334, this.txt5, (string)jsonData[index][index2]["TITLE"], VSLocalization.instance.TXTL("MISSIONS", "COMPLETED"), 363);
                 this.MissionComplet();
             }
         }
@@ -83,20 +83,20 @@ public partial class GamePlay : MonoBehaviour
                 });
                 if (val2 == 0)
                 {
-                    this.txt5 = ((string)VSLocalization.instance.TXTL("MISSIONS", "MISSIONS")) + " 1";
+                    this.txt5 = VSLocalization.instance.TXTL("MISSIONS", "MISSIONS") + " 1";
                 }
                 else if (val2 == 1)
                 {
-                    this.txt5 = ((string)VSLocalization.instance.TXTL("MISSIONS", "MISSIONS")) + " 2";
+                    this.txt5 = VSLocalization.instance.TXTL("MISSIONS", "MISSIONS") + " 2";
                 }
                 else if (val2 == 2)
                 {
-                    this.txt5 = ((string)VSLocalization.instance.TXTL("MISSIONS", "MISSIONS")) + " 3";
+                    this.txt5 = VSLocalization.instance.TXTL("MISSIONS", "MISSIONS") + " 3";
                 }
                 int index = xGameVar.Mission[val2] / 9;
                 int index2 = xGameVar.Mission[val2] % 9;
                 VSAudio.instance.NorriliaPlaySound(18, 160f, 240f, xGameVar.Son / 2);
-                this.norriliaAchievementAdd(334, this.txt5, (string)jsonData[index][index2]["TITLE"], (string)VSLocalization.instance.TXTL("MISSIONS", "COMPLETED"), 363);
+                this.norriliaAchievementAdd(334, this.txt5, (string)jsonData[index][index2]["TITLE"], VSLocalization.instance.TXTL("MISSIONS", "COMPLETED"), 363);
                 this.MissionComplet();
             }
         }
@@ -128,20 +128,20 @@ public partial class GamePlay : MonoBehaviour
                 });
                 if (val2 == 0)
                 {
-                    this.txt5 = ((string)VSLocalization.instance.TXTL("MISSIONS", "MISSIONS")) + " 1";
+                    this.txt5 = VSLocalization.instance.TXTL("MISSIONS", "MISSIONS") + " 1";
                 }
                 else if (val2 == 1)
                 {
-                    this.txt5 = ((string)VSLocalization.instance.TXTL("MISSIONS", "MISSIONS")) + " 2";
+                    this.txt5 = VSLocalization.instance.TXTL("MISSIONS", "MISSIONS") + " 2";
                 }
                 else if (val2 == 2)
                 {
-                    this.txt5 = ((string)VSLocalization.instance.TXTL("MISSIONS", "MISSIONS")) + " 3";
+                    this.txt5 = VSLocalization.instance.TXTL("MISSIONS", "MISSIONS") + " 3";
                 }
                 int index = xGameVar.Mission[val2] / 9;
                 int index2 = xGameVar.Mission[val2] % 9;
                 VSAudio.instance.NorriliaPlaySound(18, 160f, 240f, xGameVar.Son / 2);
-                this.norriliaAchievementAdd(334, this.txt5, (string)jsonData[index][index2]["TITLE"], (string)VSLocalization.instance.TXTL("MISSIONS", "COMPLETED"), 363);
+                this.norriliaAchievementAdd(334, this.txt5, (string)jsonData[index][index2]["TITLE"], VSLocalization.instance.TXTL("MISSIONS", "COMPLETED"), 363);
                 this.MissionComplet();
             }
         }
@@ -354,7 +354,7 @@ public partial class GamePlay : MonoBehaviour
         VSAnimation.instance.NorriliaAnimation(12, 32f + offsetX, 12f + xGameVar.ValvavanPosY, 0f, false, false, 255, 0, 430, AssetsPipeline.instance.animInfo, AssetsPipeline.instance.sprites);
         VSAnimation.instance.NorriliaAnimation(365, 0f + offsetX, -10f + offsetY, 0f, false, false, 255, 0, 50, AssetsPipeline.instance.animInfo, AssetsPipeline.instance.sprites);
         VSAnimation.instance.NorriliaAnimation(30, 390f + offsetX, -1f + offsetY, 0f, false, false, 255, 0, 51, AssetsPipeline.instance.animInfo, AssetsPipeline.instance.sprites);
-        VSAnimation.instance.NorriliaAnimation(331, (float)(this.lasagnaApparition[xGameVar.lasagneStart] + 50) + offsetX, 46f + offsetY, 0f, false, false, 255, 0, 53, AssetsPipeline.instance.animInfo, AssetsPipeline.instance.sprites);
+        VSAnimation.instance.NorriliaAnimation(331, this.lasagnaApparition[xGameVar.lasagneStart] + 50 + offsetX, 46f + offsetY, 0f, false, false, 255, 0, 53, AssetsPipeline.instance.animInfo, AssetsPipeline.instance.sprites);
         // The clamp runs after the read and before the increment, so lasagneStart settles at 441
         // and lasagnaApparition is read at indices up to 441; it needs at least 442 entries.
         if (xGameVar.lasagneStart > 440)
@@ -468,7 +468,7 @@ public partial class GamePlay : MonoBehaviour
         if (this.achievementPool.Count > 0)
         {
             this.achievementDone = true;
-            Dictionary<string, object> dictionary = (Dictionary<string, object>)this.achievementPool[0];
+            Dictionary<string, object> dictionary = this.achievementPool[0];
             this.animColor = (int)dictionary["animColor"];
             this.title = (string)dictionary["title"];
             this.subtitle1 = (string)dictionary["subtitle1"];
@@ -481,7 +481,7 @@ public partial class GamePlay : MonoBehaviour
             this.color = Color.yellow;
             // 0.00392 is about 1/255, turning a 0-255 table value into Unity's 0-1 alpha; 255
             // gives 0.9996.
-            this.color.a = (float)index * 0.00392f;
+            this.color.a = index * 0.00392f;
             if (VSAnimation.instance.animControlTAB[515] > 18000)
             {
                 VSAnimation.instance.animControlTAB[515] = 0;
@@ -699,10 +699,10 @@ public partial class GamePlay : MonoBehaviour
         // calls; 800 over 80 calls adds 10 per call. When v is 0 the first call already returns
         // true. Once finished it keeps returning true while v is unchanged, which is why callers
         // count flag values instead of acting on the return alone.
-        this.incCompter[cnt] += (double)v / (double)f;
-        if (this.incCompter[cnt] >= (double)v)
+        this.incCompter[cnt] += (double)v / f;
+        if (this.incCompter[cnt] >= v)
         {
-            this.incCompter[cnt] = (double)v;
+            this.incCompter[cnt] = v;
             return true;
         }
         return false;

@@ -798,7 +798,7 @@ public partial class GamePlay : MonoBehaviour {
     /// </summary>
     void DecoreFront()
     {
-        VSAnimation.instance.NorriliaAnimation(xGameVar.MapTabB4[xGameVar.MapScrollB4], -pxi + eqx, 4 + eqy, (int)20, false, false, 255, 0, 8, AssetsPipeline.instance.animInfo, AssetsPipeline.instance.sprites);
-        VSAnimation.instance.NorriliaAnimation(xGameVar.MapTabB4[xGameVar.MapScrollB4 + 1], -pxi + 1200f + eqx, 4 + eqy, (int)20, false, false, 255, 0, 9, AssetsPipeline.instance.animInfo, AssetsPipeline.instance.sprites);
+        VSAnimation.instance.NorriliaAnimation(xGameVar.MapTabB4[xGameVar.MapScrollB4], -pxi + eqx, 4 + eqy, 20, false, false, 255, 0, 8, AssetsPipeline.instance.animInfo, AssetsPipeline.instance.sprites);
+        VSAnimation.instance.NorriliaAnimation(xGameVar.MapTabB4[xGameVar.MapScrollB4 + 1], -pxi + 1200f + eqx, 4 + eqy, 20, false, false, 255, 0, 9, AssetsPipeline.instance.animInfo, AssetsPipeline.instance.sprites);
     }
 }

@@ -24,7 +24,7 @@ public partial class GamePlay : MonoBehaviour {
 		xGameVar.LimiteUp = 0;
 		xGameVar.LimiteDown = 248;
 		xGameVar.ValvavanPosX = 50.0f;
-		xGameVar.ValvavanPosY = (float)xGameVar.LimiteDown;
+		xGameVar.ValvavanPosY = xGameVar.LimiteDown;
 		xGameVar.ValvavanMouvement = 0;
 		xGameVar.ValvavanLightMaximum = 25;
 		xGameVar.ValvavanLightCount = 0;
@@ -569,11 +569,11 @@ public partial class GamePlay : MonoBehaviour {
 					// This is a wave pickup, and its height follows x. At x = 520, sin(260°) is
 					// about -0.985, which gives y of about -48. Y always stays between -50 and
 					// 150.
-					xGameVar.MissileY[Lb_1] = 50 +((float)Mathf.Sin((xGameVar.MissileX[Lb_1]/2.0f)*Mathf.PI/180.0f))*100 ;
+					xGameVar.MissileY[Lb_1] = 50 +Mathf.Sin((xGameVar.MissileX[Lb_1]/2.0f)*Mathf.PI/180.0f)*100 ;
 				}
 				if(xGameVar.MissileANM[Lb_1]==496f) {
 					xGameVar.MissileX[Lb_1]-=6;
-					xGameVar.MissileY[Lb_1] = 50 +((float)Mathf.Sin((xGameVar.MissileX[Lb_1]/2.0f)*Mathf.PI/180.0f))*100 ;
+					xGameVar.MissileY[Lb_1] = 50 +Mathf.Sin((xGameVar.MissileX[Lb_1]/2.0f)*Mathf.PI/180.0f)*100 ;
 				}
 				if(xGameVar.MissileANM[Lb_1]==329f)    xGameVar.MissileX[Lb_1]-=4;
 				if(xGameVar.MissileANM[Lb_1]==326f)    xGameVar.MissileX[Lb_1]-=12;

@@ -137,7 +137,7 @@ public class VSGui : MonoBehaviour
 
     public void VSLabel(float x, float y, int fontSize, string text, TextAnchor anchor, Color color, bool shadow)
     {
-        fontSize = (int)((float)(fontSize / 1.25f));
+        fontSize = (int)(fontSize / 1.25f);
         
         GUI.matrix = Matrix4x4.TRS(new Vector3(VSAnimation.instance.ratioW, VSAnimation.instance.ratioW), Quaternion.identity, new Vector3(VSAnimation.instance.ratioW / 2, VSAnimation.instance.ratioW / 2, 1)); 
 

@@ -125,7 +125,7 @@ public class ValvavansLabsClothingBody : MonoBehaviour
 
         // Taps are handled only when the scroll zone does not claim the input. The scroll limit is
         // (count − 4) × 135 + 10, so 18 cards give 1900.
-        if (!VSGui.instance.HorizontalScrollZone (mouseScrollZone, ref _menuScrolling, (((float)(VSLocalization.instance.ATXTLCNT ("GLABBODYARRAY"))-4)*135) + 10))
+        if (!VSGui.instance.HorizontalScrollZone (mouseScrollZone, ref _menuScrolling, (VSLocalization.instance.ATXTLCNT ("GLABBODYARRAY")-4)*135 + 10))
         {
             for (int i = 0; i < scrollbuttons.Length; i++)
             {

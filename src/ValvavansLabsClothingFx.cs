@@ -94,7 +94,7 @@ public class ValvavansLabsClothingFx : MonoBehaviour
 
         // Taps count only when the scroll zone does not take the input. The limit is (count − 4) ×
         // 135 + 10, so 6 effects give 280.
-        if (!VSGui.instance.HorizontalScrollZone (mouseScrollZone, ref _menuScrolling, (((float)(VSLocalization.instance.ATXTLCNT ("GLABFXARRAY"))-4)*135) + 10))
+        if (!VSGui.instance.HorizontalScrollZone (mouseScrollZone, ref _menuScrolling, (VSLocalization.instance.ATXTLCNT ("GLABFXARRAY")-4)*135 + 10))
         {
             for (int i = 0; i < scrollbuttons.Length; i++)
             {
