@@ -3,16 +3,12 @@ using UnityEngine;
 public partial class GamePlay : MonoBehaviour {
 	#region Floor Methods
 	private void ShowBackClothing() {
-		int xo;
-		int yo;
 		int hat = xGameVar.GameLabsCurrentHead;
 		// The hat is drawn behind the character only when bonus state is 0 or 4, and only for hat
 		// 18.
 		if(xGameVar.ValvavanBonusActive == 0 || xGameVar.ValvavanBonusActive == 4) {
 			if(hat == 18) {
-				xo = (int)xGameVar.ValvavanPosX;
-				yo = (int)xGameVar.ValvavanPosY;
-				VSAnimation.instance.NorriliaAnimation(149, xo + eqx, yo + eqy, 14, false, false, 255, 0, 472, AssetsPipeline.instance.animInfo, AssetsPipeline.instance.sprites);
+				VSAnimation.instance.NorriliaAnimation(149, (int)xGameVar.ValvavanPosX + eqx, (int)xGameVar.ValvavanPosY + eqy, 14, false, false, 255, 0, 472, AssetsPipeline.instance.animInfo, AssetsPipeline.instance.sprites);
 			}
 		}
 	}

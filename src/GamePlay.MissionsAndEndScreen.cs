@@ -330,8 +330,6 @@ public partial class GamePlay : MonoBehaviour
 
     private void HUD_BEFORE_VALVAVAN()
     {
-        float offsetX = 0f;
-        float offsetY = 0f;
         // Pads the distance by magnitude: 7.5 shows "0007", 10 shows "0010", 250 shows "0250",
         // values from 1000 print as they are, and less than 1 shows "0000".
         this.meter = ((xGameVar.LevelCurrentMeter < 1000f) ? ((xGameVar.LevelCurrentMeter < 100f) ? ((xGameVar.LevelCurrentMeter < 10f) ? ((xGameVar.LevelCurrentMeter < 1f) ? "0000" : "000" + (int)xGameVar.LevelCurrentMeter) : ("00" + (int)xGameVar.LevelCurrentMeter)) : ("0" + (int)xGameVar.LevelCurrentMeter)) : ((int)xGameVar.LevelCurrentMeter).ToString());
@@ -340,21 +338,19 @@ public partial class GamePlay : MonoBehaviour
         {
             xGameVar.Stats_BestDistance = (int)xGameVar.LevelCurrentMeter;
         }
-        VSAnimation.instance.NorriliaAnimation(327, -20f - offsetX, -19f - offsetY, 0f, false, false, 255, 0, 52, AssetsPipeline.instance.animInfo, AssetsPipeline.instance.sprites);
+        VSAnimation.instance.NorriliaAnimation(327, -20f, -19f, 0f, false, false, 255, 0, 52, AssetsPipeline.instance.animInfo, AssetsPipeline.instance.sprites);
     }
 
     private void HUD()
     {
-        float offsetX = 0f;
-        float offsetY = 0f;
         // Coins get four digits (1 shows "0001", 42 shows "0042"); lasagnas use three digits (5
         // shows "005", 10 shows "010", 0 or less "000").
         this.pieces = ((xGameVar.LevelCurrentCoin < 1000) ? ((xGameVar.LevelCurrentCoin < 100) ? ((xGameVar.LevelCurrentCoin < 10) ? ((xGameVar.LevelCurrentCoin < 1) ? "0000" : "000" + xGameVar.LevelCurrentCoin) : ("00" + xGameVar.LevelCurrentCoin)) : ("0" + xGameVar.LevelCurrentCoin)) : xGameVar.LevelCurrentCoin.ToString());
         this.lasagnes = ((xGameVar.LasagneCount < 100) ? ((xGameVar.LasagneCount < 10) ? ((xGameVar.LasagneCount <= 0) ? "000" : ("00" + xGameVar.LasagneCount)) : ("0" + xGameVar.LasagneCount)) : xGameVar.LasagneCount.ToString());
-        VSAnimation.instance.NorriliaAnimation(12, 32f + offsetX, 12f + xGameVar.ValvavanPosY, 0f, false, false, 255, 0, 430, AssetsPipeline.instance.animInfo, AssetsPipeline.instance.sprites);
-        VSAnimation.instance.NorriliaAnimation(365, 0f + offsetX, -10f + offsetY, 0f, false, false, 255, 0, 50, AssetsPipeline.instance.animInfo, AssetsPipeline.instance.sprites);
-        VSAnimation.instance.NorriliaAnimation(30, 390f + offsetX, -1f + offsetY, 0f, false, false, 255, 0, 51, AssetsPipeline.instance.animInfo, AssetsPipeline.instance.sprites);
-        VSAnimation.instance.NorriliaAnimation(331, this.lasagnaApparition[xGameVar.lasagneStart] + 50 + offsetX, 46f + offsetY, 0f, false, false, 255, 0, 53, AssetsPipeline.instance.animInfo, AssetsPipeline.instance.sprites);
+        VSAnimation.instance.NorriliaAnimation(12, 32f, 12f + xGameVar.ValvavanPosY, 0f, false, false, 255, 0, 430, AssetsPipeline.instance.animInfo, AssetsPipeline.instance.sprites);
+        VSAnimation.instance.NorriliaAnimation(365, 0f, -10f, 0f, false, false, 255, 0, 50, AssetsPipeline.instance.animInfo, AssetsPipeline.instance.sprites);
+        VSAnimation.instance.NorriliaAnimation(30, 390f, -1f, 0f, false, false, 255, 0, 51, AssetsPipeline.instance.animInfo, AssetsPipeline.instance.sprites);
+        VSAnimation.instance.NorriliaAnimation(331, this.lasagnaApparition[xGameVar.lasagneStart] + 50, 46f, 0f, false, false, 255, 0, 53, AssetsPipeline.instance.animInfo, AssetsPipeline.instance.sprites);
         // The clamp runs after the read and before the increment, so lasagneStart settles at 441
         // and lasagnaApparition is read at indices up to 441; it needs at least 442 entries.
         if (xGameVar.lasagneStart > 440)
@@ -383,10 +379,7 @@ public partial class GamePlay : MonoBehaviour
         // Layout 0 draws titles only; layouts 1 and 2 use the same coordinates.
         if (this.ShowMissionsText == 0)
         {
-            float titleX = 130f;
-            title3X = titleX;
-            title2X = titleX;
-            title1X = titleX;
+            title1X = title2X = title3X = 130f;
             title1Y = 80f;
             title2Y = 140f;
             title3Y = 202f;
@@ -394,17 +387,11 @@ public partial class GamePlay : MonoBehaviour
         }
         if (this.ShowMissionsText == 1)
         {
-            float titleX = 238f;
-            title3X = titleX;
-            title2X = titleX;
-            title1X = titleX;
+            title1X = title2X = title3X = 238f;
             title1Y = 41f;
             title2Y = 95f;
             title3Y = 150f;
-            float subtitleX = 238f;
-            subtitle3X = subtitleX;
-            subtitle2X = subtitleX;
-            subtitle1X = subtitleX;
+            subtitle1X = subtitle2X = subtitle3X = 238f;
             subtitle1Y = 65f;
             subtitle2Y = 121f;
             subtitle3Y = 176f;
@@ -412,17 +399,11 @@ public partial class GamePlay : MonoBehaviour
         }
         if (this.ShowMissionsText == 2)
         {
-            float titleX = 238f;
-            title3X = titleX;
-            title2X = titleX;
-            title1X = titleX;
+            title1X = title2X = title3X = 238f;
             title1Y = 41f;
             title2Y = 95f;
             title3Y = 150f;
-            float subtitleX = 238f;
-            subtitle3X = subtitleX;
-            subtitle2X = subtitleX;
-            subtitle1X = subtitleX;
+            subtitle1X = subtitle2X = subtitle3X = 238f;
             subtitle1Y = 65f;
             subtitle2Y = 121f;
             subtitle3Y = 176f;
@@ -517,10 +498,7 @@ public partial class GamePlay : MonoBehaviour
         float mark3Y = 0f;
         if (this.ShowMissionsText == 0)
         {
-            float markX = 50f;
-            mark3X = markX;
-            mark2X = markX;
-            mark1X = markX;
+            mark1X = mark2X = mark3X = 50f;
             mark1Y = 50f;
             mark2Y = 110f;
             mark3Y = 172f;
@@ -528,10 +506,7 @@ public partial class GamePlay : MonoBehaviour
         }
         if (this.ShowMissionsText == 1)
         {
-            float markX = 148f;
-            mark3X = markX;
-            mark2X = markX;
-            mark1X = markX;
+            mark1X = mark2X = mark3X = 148f;
             mark1Y = -5f;
             mark2Y = 55f;
             mark3Y = 105f;
@@ -539,10 +514,7 @@ public partial class GamePlay : MonoBehaviour
         }
         if (this.ShowMissionsText == 2)
         {
-            float markX = 185f;
-            mark3X = markX;
-            mark2X = markX;
-            mark1X = markX;
+            mark1X = mark2X = mark3X = 185f;
             mark1Y = -5f;
             mark2Y = 60f;
             mark3Y = 120f;

@@ -551,10 +551,9 @@ public partial class GamePlay : MonoBehaviour {
             else if (i == 16) { n = 3; k = 1; r = 3; }
             else if (i == 17) { n = 2; k = 12; r = 3; }
 
-            int tt = VSAnimation.instance.animControlTAB[100];
             // The body layer copies the character's timer 100 into its own timer 471, so the piece
             // animates in step with the body. The head does the same through timer 470.
-            VSAnimation.instance.animControlTAB[471] = tt;
+            VSAnimation.instance.animControlTAB[471] = VSAnimation.instance.animControlTAB[100];
 
             // Type 55 draws the pieces shifted 204 left plus MoveIntro instead of at the
             // character's X.
@@ -615,8 +614,7 @@ public partial class GamePlay : MonoBehaviour {
             else if (i == 17) { n = 0; k = 4; }
             else if (i == 18) { n = 20; k = 1; }
 
-            int tt2 = VSAnimation.instance.animControlTAB[100];
-            VSAnimation.instance.animControlTAB[470] = tt2;
+            VSAnimation.instance.animControlTAB[470] = VSAnimation.instance.animControlTAB[100];
 
             if (clothingtype == 55)
             {

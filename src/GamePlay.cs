@@ -253,8 +253,7 @@ public partial class GamePlay : MonoBehaviour {
 					VSGui.instance.VSLabel(190, 200, 13, lMsg, TextAnchor.MiddleLeft, new Color(1, 1, 0));
 				}
 				// Infos générales
-				int lCurrentMissionLvl = xGameVar.CurrentMission+1;
-				string lMsgTitle = VSLocalization.instance.TXTL("MISSIONS","LEVEL")+" "+lCurrentMissionLvl;
+				string lMsgTitle = VSLocalization.instance.TXTL("MISSIONS","LEVEL")+" "+(xGameVar.CurrentMission+1);
 				VSGui.instance.VSLabel(300, -3, 25, VSLocalization.instance.TXTL("MISSIONS","MISSIONS"), TextAnchor.MiddleCenter, new Color(1, 1, 0));
 				VSGui.instance.VSLabel(300, 22, 20, lMsgTitle, TextAnchor.MiddleCenter, new Color(1, 1, 0));
 				ShowMissionsDone(ApparitionC);
@@ -331,7 +330,6 @@ public partial class GamePlay : MonoBehaviour {
 				}
 			}
 		}
-		int lb_0 = -100;
 		if (VSGui.instance.Button(_pauseButton))
 		{
 			gameState = GameState.IN_PAUSE;
@@ -339,8 +337,7 @@ public partial class GamePlay : MonoBehaviour {
 		// Marks the how-to-play hint as done once more than 25 map segments have passed.
 		if(xGameVar.GAMEHOWTOPLAY == 0 && newmap > 25) xGameVar.GAMEHOWTOPLAY = 1;
 		if(xGameVar.GameAnimation == 0 && xGameVar.introScene==0) {
-			if (VSGui.instance.Button(_skipIntroButton)) lb_0 = 2;
-			if(lb_0 == 2)  // Skip Intro
+			if (VSGui.instance.Button(_skipIntroButton))  // Skip Intro
 			{
 				xGameVar.introScene = 1;
 				VSAnimation.instance.animControlTAB[99]=0;
@@ -399,10 +396,9 @@ public partial class GamePlay : MonoBehaviour {
 				xGameVar.ChangeSpeed += xGameVar.BSpeed / 20;
 				SpeedMovement();
 			}
-			int lb_0 = VSAnimation.instance.animControlTAB[100];
 			// The timer runs faster than normal only above speed 3. At speed 3 the added step is
 			// zero.
-			VSAnimation.instance.animControlTAB[100] = lb_0 + ((int)xGameVar.BSpeed - 3) * 10;
+			VSAnimation.instance.animControlTAB[100] += ((int)xGameVar.BSpeed - 3) * 10;
 			// Speeds up once enough distance has built since the last step. The threshold is 35 +
 			// BSpeed*6. At speed 3 that is 53, and at 0.15 per frame it takes about 354 frames.
 			// Each step adds 0.135.

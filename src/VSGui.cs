@@ -128,10 +128,9 @@ public class VSGui : MonoBehaviour
         // One texture serves every call; only its colour changes.
         if (_quadTexture == null)
             _quadTexture = new Texture2D(1,1);
-        Texture2D texture = _quadTexture;
-        texture.SetPixel(0,0,color);
-        texture.Apply();
-        GUI.skin.box.normal.background = texture;
+        _quadTexture.SetPixel(0,0,color);
+        _quadTexture.Apply();
+        GUI.skin.box.normal.background = _quadTexture;
         GUI.Box(position, GUIContent.none);
      }
 

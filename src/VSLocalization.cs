@@ -152,11 +152,9 @@ public class VSLocalization : MonoBehaviour
 
     private void LoadConfigLang()
     {
-        string contents = string.Empty;
-        TextAsset textAsset;
-        textAsset = (TextAsset)Resources.Load("langConfig", typeof(TextAsset));
+        TextAsset textAsset = (TextAsset)Resources.Load("langConfig", typeof(TextAsset));
         // The text is copied out before the asset is unloaded.
-        contents = textAsset.ToString();
+        string contents = textAsset.ToString();
         Resources.UnloadAsset(textAsset);
         
         if (contents != null)
@@ -262,8 +260,7 @@ public class VSLocalization : MonoBehaviour
 
         // For example, FR loads "Localization/txt_fr".
         string aFileName = "txt_" + Convert.ToString(_currentLang).ToLower();
-        TextAsset textAsset;
-        textAsset = (TextAsset)Resources.Load("Localization/" + aFileName, typeof(TextAsset));
+        TextAsset textAsset = (TextAsset)Resources.Load("Localization/" + aFileName, typeof(TextAsset));
         _root = JsonMapper.ToObject(textAsset.ToString());
         Resources.UnloadAsset(textAsset);
 	}

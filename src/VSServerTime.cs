@@ -97,18 +97,15 @@ public class VSServerTime : MonoBehaviour
     
     public static string intTimeToString(long time)
     {
-        long temp = time;
-    
         // Hours aren't wrapped at 24: 3725 gives "01:02:05" and 90000 gives "25:00:00".
         long hours      = (time / (3600));
-        temp            = time - (hours * 3600);
+        long temp       = time - (hours * 3600);
 
 	    long minutes    = (temp / 60);
 
         temp -=  (minutes * 60);
         long seconds = temp;
 
-        string result = string.Format("{0:D2}:{1:D2}:{2:D2}", hours, minutes, seconds);
-        return result;
+        return string.Format("{0:D2}:{1:D2}:{2:D2}", hours, minutes, seconds);
     }
 }
