@@ -96,11 +96,11 @@ public partial class GamePlay : MonoBehaviour {
 					// Themes 2 and 4 use sprite 0.
 					if (xGameVar.PassantPosX[T] < -350) {
 						if (xGameVar.GameLabsCurrentTheme == 0) {
-							xGameVar.PassantType[T] = passsantAnm[VSRAND2(0,9)];
+							xGameVar.PassantType[T] = PassantAnm[VSRAND2(0,9)];
 						}
 						
 						if (xGameVar.GameLabsCurrentTheme == 1) {
-							xGameVar.PassantType[T] = PasssantAnm3[VSRAND2(0,9)];
+							xGameVar.PassantType[T] = PassantAnm3[VSRAND2(0,9)];
 						}
 						
 						if (xGameVar.GameLabsCurrentTheme == 2) {
@@ -108,7 +108,7 @@ public partial class GamePlay : MonoBehaviour {
 						}
 						
 						if (xGameVar.GameLabsCurrentTheme == 3) {
-							xGameVar.PassantType[T] = PasssantAnm2[VSRAND2(0,9)];
+							xGameVar.PassantType[T] = PassantAnm2[VSRAND2(0,9)];
 						}
 						
 						if (xGameVar.GameLabsCurrentTheme == 4) {

@@ -20,7 +20,7 @@ public partial class GamePlay : MonoBehaviour {
 	private int musicSwitchIngame;
 	private int MissileNoMap;
 	private int MoveIntro;
-	private int x;
+	private int endScreenCalls;
 	private int clothingtype;
 	private int firsttouch, step, stepquake;
 	private float gbx, gby;
@@ -49,7 +49,7 @@ public partial class GamePlay : MonoBehaviour {
 
 	// Missions and the achievement pop-up.
 	private int StartLevel;
-	private string txt5;
+	private string missionSlotTitle;
 	private List<Dictionary<string, object>> achievementPool = new List<Dictionary<string, object>>();
 	private bool achievementDone;
 	private int animColor, thumbnailAnim;
@@ -95,9 +95,9 @@ public partial class GamePlay : MonoBehaviour {
 	private int[] MapT3_BG1 = Table(100, i => 115), MapT3_BG2 = Table(100, i => 116), MapT3_BG3 = Table(100, i => 117 - 114), MapT3_BG4 = Table(100, i => 119);
 	private int[] MapT4_BG1 = Table(100, i => 120), MapT4_BG2 = Table(100, i => 121), MapT4_BG3 = Table(100, i => 122), MapT4_BG4 = Table(100, i => 124);
 	// Passers-by of themes 0 (and 3 at the start of a run), 3 and 1.
-	private int[] passsantAnm = { 132, 133, 134, 135, 136, 137, 132, 133, 134, 135 };
-	private int[] PasssantAnm2 = { 81, 82, 83, 84, 85, 81, 82, 83, 84, 85 };
-	private int[] PasssantAnm3 = { 86, 87, 88, 89, 86, 87, 88, 89, 86, 87 };
+	private int[] PassantAnm = { 132, 133, 134, 135, 136, 137, 132, 133, 134, 135 };
+	private int[] PassantAnm2 = { 81, 82, 83, 84, 85, 81, 82, 83, 84, 85 };
+	private int[] PassantAnm3 = { 86, 87, 88, 89, 86, 87, 88, 89, 86, 87 };
 	// Mission picks 0 to 8: steps of 4 modulo 9 meet all nine before one comes back, so any six in
 	// a row differ.
 	private int[] RandomMission = Table(60, i => (i * 4 + 3) % 9);
@@ -413,9 +413,9 @@ public partial class GamePlay : MonoBehaviour {
 		{
 			xGameVar.Mission_Ok[val2] = 1;
 			JsonData jsonData = VSLocalization.instance.ATXTL2(new string[] { "MISSIONS", "ARRAYMISSIONS" });
-			txt5 = VSLocalization.instance.TXTL("MISSIONS", "MISSIONS") + " " + (val2 + 1);
+			missionSlotTitle = VSLocalization.instance.TXTL("MISSIONS", "MISSIONS") + " " + (val2 + 1);
 			VSAudio.instance.NorriliaPlaySound(18, 160f, 240f, xGameVar.Son / 2);
-			norriliaAchievementAdd(334, txt5, (string)jsonData[xGameVar.Mission[val2] / 9][xGameVar.Mission[val2] % 9]["TITLE"], VSLocalization.instance.TXTL("MISSIONS", "COMPLETED"), 363);
+			norriliaAchievementAdd(334, missionSlotTitle, (string)jsonData[xGameVar.Mission[val2] / 9][xGameVar.Mission[val2] % 9]["TITLE"], VSLocalization.instance.TXTL("MISSIONS", "COMPLETED"), 363);
 			MissionComplet();
 		}
 	}

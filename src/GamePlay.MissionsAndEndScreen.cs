@@ -36,22 +36,22 @@ public partial class GamePlay : MonoBehaviour
                 });
                 if (val2 == 0)
                 {
-                    this.txt5 = VSLocalization.instance.TXTL("MISSIONS", "MISSIONS") + " 1";
+                    this.missionSlotTitle = VSLocalization.instance.TXTL("MISSIONS", "MISSIONS") + " 1";
                 }
                 else if (val2 == 1)
                 {
-                    this.txt5 = VSLocalization.instance.TXTL("MISSIONS", "MISSIONS") + " 2";
+                    this.missionSlotTitle = VSLocalization.instance.TXTL("MISSIONS", "MISSIONS") + " 2";
                 }
                 else if (val2 == 2)
                 {
-                    this.txt5 = VSLocalization.instance.TXTL("MISSIONS", "MISSIONS") + " 3";
+                    this.missionSlotTitle = VSLocalization.instance.TXTL("MISSIONS", "MISSIONS") + " 3";
                 }
                 // A mission id packs a group and an entry as group * 9 + entry, matching the
                 // offsets added in initMissions; id 22 reads ARRAYMISSIONS[2][4].
                 int index = xGameVar.Mission[val2] / 9;
                 int index2 = xGameVar.Mission[val2] % 9;
                 VSAudio.instance.NorriliaPlaySound(18, 160f, 240f, xGameVar.Son / 2);
-                this.norriliaAchievementAdd(334, this.txt5, (string)jsonData[index][index2]["TITLE"], VSLocalization.instance.TXTL("MISSIONS", "COMPLETED"), 363);
+                this.norriliaAchievementAdd(334, this.missionSlotTitle, (string)jsonData[index][index2]["TITLE"], VSLocalization.instance.TXTL("MISSIONS", "COMPLETED"), 363);
                 this.MissionComplet();
             }
         }
@@ -83,20 +83,20 @@ public partial class GamePlay : MonoBehaviour
                 });
                 if (val2 == 0)
                 {
-                    this.txt5 = VSLocalization.instance.TXTL("MISSIONS", "MISSIONS") + " 1";
+                    this.missionSlotTitle = VSLocalization.instance.TXTL("MISSIONS", "MISSIONS") + " 1";
                 }
                 else if (val2 == 1)
                 {
-                    this.txt5 = VSLocalization.instance.TXTL("MISSIONS", "MISSIONS") + " 2";
+                    this.missionSlotTitle = VSLocalization.instance.TXTL("MISSIONS", "MISSIONS") + " 2";
                 }
                 else if (val2 == 2)
                 {
-                    this.txt5 = VSLocalization.instance.TXTL("MISSIONS", "MISSIONS") + " 3";
+                    this.missionSlotTitle = VSLocalization.instance.TXTL("MISSIONS", "MISSIONS") + " 3";
                 }
                 int index = xGameVar.Mission[val2] / 9;
                 int index2 = xGameVar.Mission[val2] % 9;
                 VSAudio.instance.NorriliaPlaySound(18, 160f, 240f, xGameVar.Son / 2);
-                this.norriliaAchievementAdd(334, this.txt5, (string)jsonData[index][index2]["TITLE"], VSLocalization.instance.TXTL("MISSIONS", "COMPLETED"), 363);
+                this.norriliaAchievementAdd(334, this.missionSlotTitle, (string)jsonData[index][index2]["TITLE"], VSLocalization.instance.TXTL("MISSIONS", "COMPLETED"), 363);
                 this.MissionComplet();
             }
         }
@@ -128,20 +128,20 @@ public partial class GamePlay : MonoBehaviour
                 });
                 if (val2 == 0)
                 {
-                    this.txt5 = VSLocalization.instance.TXTL("MISSIONS", "MISSIONS") + " 1";
+                    this.missionSlotTitle = VSLocalization.instance.TXTL("MISSIONS", "MISSIONS") + " 1";
                 }
                 else if (val2 == 1)
                 {
-                    this.txt5 = VSLocalization.instance.TXTL("MISSIONS", "MISSIONS") + " 2";
+                    this.missionSlotTitle = VSLocalization.instance.TXTL("MISSIONS", "MISSIONS") + " 2";
                 }
                 else if (val2 == 2)
                 {
-                    this.txt5 = VSLocalization.instance.TXTL("MISSIONS", "MISSIONS") + " 3";
+                    this.missionSlotTitle = VSLocalization.instance.TXTL("MISSIONS", "MISSIONS") + " 3";
                 }
                 int index = xGameVar.Mission[val2] / 9;
                 int index2 = xGameVar.Mission[val2] % 9;
                 VSAudio.instance.NorriliaPlaySound(18, 160f, 240f, xGameVar.Son / 2);
-                this.norriliaAchievementAdd(334, this.txt5, (string)jsonData[index][index2]["TITLE"], VSLocalization.instance.TXTL("MISSIONS", "COMPLETED"), 363);
+                this.norriliaAchievementAdd(334, this.missionSlotTitle, (string)jsonData[index][index2]["TITLE"], VSLocalization.instance.TXTL("MISSIONS", "COMPLETED"), 363);
                 this.MissionComplet();
             }
         }
@@ -458,11 +458,11 @@ public partial class GamePlay : MonoBehaviour
             // The timer in slot 515 is divided by 60 to step through MSG_TRSP, so each table entry
             // covers 60 timer units; before the entry is dropped the index reaches at least 18000
             // / 60 = 300, so the table must hold index 300.
-            int index = this.MSG_TRSP[VSAnimation.instance.animControlTAB[515] / 60];
+            int alpha = this.MSG_TRSP[VSAnimation.instance.animControlTAB[515] / 60];
             this.color = Color.yellow;
             // 0.00392 is about 1/255, turning a 0-255 table value into Unity's 0-1 alpha; 255
             // gives 0.9996.
-            this.color.a = index * 0.00392f;
+            this.color.a = alpha * 0.00392f;
             if (VSAnimation.instance.animControlTAB[515] > 18000)
             {
                 VSAnimation.instance.animControlTAB[515] = 0;
@@ -575,14 +575,14 @@ public partial class GamePlay : MonoBehaviour
             this.flag3 = 0;
             this.alertviewFlag = true;
         }
-        this.x++;
-        // When x reaches 40 the state switches to END_SCREEN; from then ApparitionC drops by one
-        // per call from 49 and is held at 9, which takes 40 calls.
-        if (this.x == 40)
+        this.endScreenCalls++;
+        // When endScreenCalls reaches 40 the state switches to END_SCREEN; from then ApparitionC drops
+        // by one per call from 49 and is held at 9, which takes 40 calls.
+        if (this.endScreenCalls == 40)
         {
             this.gameState = GameState.END_SCREEN;
         }
-        if (this.x >= 40)
+        if (this.endScreenCalls >= 40)
         {
             this.ApparitionC--;
         }

@@ -119,7 +119,7 @@ public partial class GamePlay : MonoBehaviour {
 			{
 				// Only themes 0 and 3 pick a random walker look; the other themes use type 0 for
 				// every walker.
-				xGameVar.PassantType[Lb_1]=passsantAnm[VSRAND2(0,9)];
+				xGameVar.PassantType[Lb_1]=PassantAnm[VSRAND2(0,9)];
 			}
 			if(xGameVar.GameLabsCurrentTheme==1)
 			{
@@ -131,7 +131,7 @@ public partial class GamePlay : MonoBehaviour {
 			}
 			if(xGameVar.GameLabsCurrentTheme==3)
 			{
-				xGameVar.PassantType[Lb_1]=passsantAnm[VSRAND2(0,9)];
+				xGameVar.PassantType[Lb_1]=PassantAnm[VSRAND2(0,9)];
 			}
 			if(xGameVar.GameLabsCurrentTheme==4)
 			{
@@ -199,7 +199,7 @@ public partial class GamePlay : MonoBehaviour {
 		MoveIntro = 0;
 		MissionStartLevel();
 		xGameVar.Per2X = 0;
-		x=0;
+		endScreenCalls=0;
 		pauseMenuInit = false;
 	}
 
