@@ -57,53 +57,54 @@ public class ValvavansLabsClothingBody : MonoBehaviour
         VSAnimation.instance.NorriliaAnimation (30, 429, 8, 2, false, false, 255, 0, 3, AssetsPipeline.instance.animInfo, AssetsPipeline.instance.sprites);
         VSAnimation.instance.NorriliaAnimation (302, 401, 277, 3, false, false, 255, 0, 5, AssetsPipeline.instance.animInfo, AssetsPipeline.instance.sprites);
 
-        int a;
+        int body;
         int j = -1;
         for (int i = 0; i < VSLocalization.instance.ATXTLCNT("GLABBODYARRAY"); i++)
         {
-            a = _translate[i];
+            body = _translate[i];
             j++;
             if (_grisage[i] == 1)
             {
-                if (xGameVar.cBody[a] == 0)
+                if (xGameVar.cBody[body] == 0)
                 {
                     // Unowned card: frame plus price tag. Slots are 50+id, 150+id, 100+id and
                     // 250+id, so each item keeps its own slots whatever its position.
-                    VSAnimation.instance.NorriliaAnimation (307, 10+(135*j)+_menuScrolling+VSAnimation.instance.Apparition[_apparition], 84, 6, false, false, System.Convert.ToByte(255/_grisage[i]), 0, 50+a, AssetsPipeline.instance.animInfo, AssetsPipeline.instance.sprites);
-                    VSAnimation.instance.NorriliaAnimation (62, 14+(135*j)+_menuScrolling+80+VSAnimation.instance.Apparition[_apparition], 236, 6, false, false, System.Convert.ToByte(255/_grisage[i]), 0, 150+a, AssetsPipeline.instance.animInfo, AssetsPipeline.instance.sprites);
+                    VSAnimation.instance.NorriliaAnimation (307, 10+(135*j)+_menuScrolling+VSAnimation.instance.Apparition[_apparition], 84, 6, false, false, System.Convert.ToByte(255/_grisage[i]), 0, 50+body, AssetsPipeline.instance.animInfo, AssetsPipeline.instance.sprites);
+                    VSAnimation.instance.NorriliaAnimation (62, 14+(135*j)+_menuScrolling+80+VSAnimation.instance.Apparition[_apparition], 236, 6, false, false, System.Convert.ToByte(255/_grisage[i]), 0, 150+body, AssetsPipeline.instance.animInfo, AssetsPipeline.instance.sprites);
                 }
                 else
                 {
-                    VSAnimation.instance.NorriliaAnimation (390, 10+(135*j)+_menuScrolling+VSAnimation.instance.Apparition[_apparition], 84, 6, false, false, System.Convert.ToByte(255/_grisage[i]), 0, 50+a, AssetsPipeline.instance.animInfo, AssetsPipeline.instance.sprites);
+                    VSAnimation.instance.NorriliaAnimation (390, 10+(135*j)+_menuScrolling+VSAnimation.instance.Apparition[_apparition], 84, 6, false, false, System.Convert.ToByte(255/_grisage[i]), 0, 50+body, AssetsPipeline.instance.animInfo, AssetsPipeline.instance.sprites);
                 }
             }
             else if (_grisage[i] == 2)
             {
-                VSAnimation.instance.NorriliaAnimation (390, 10+(135*j)+_menuScrolling+VSAnimation.instance.Apparition[_apparition], 84, 6, false, false, System.Convert.ToByte(255/_grisage[i]), 0, 50+a, AssetsPipeline.instance.animInfo, AssetsPipeline.instance.sprites);
+                VSAnimation.instance.NorriliaAnimation (390, 10+(135*j)+_menuScrolling+VSAnimation.instance.Apparition[_apparition], 84, 6, false, false, System.Convert.ToByte(255/_grisage[i]), 0, 50+body, AssetsPipeline.instance.animInfo, AssetsPipeline.instance.sprites);
             }
 
 
-            if (xGameVar.GameLabsCurrentBody == a)
+            if (xGameVar.GameLabsCurrentBody == body)
             {
-                VSAnimation.instance.NorriliaAnimation (391, 10+(135*j)+_menuScrolling+VSAnimation.instance.Apparition[_apparition], 84, 6, false, false, System.Convert.ToByte(255/_grisage[i]), 0, 50+a, AssetsPipeline.instance.animInfo, AssetsPipeline.instance.sprites);
+                VSAnimation.instance.NorriliaAnimation (391, 10+(135*j)+_menuScrolling+VSAnimation.instance.Apparition[_apparition], 84, 6, false, false, System.Convert.ToByte(255/_grisage[i]), 0, 50+body, AssetsPipeline.instance.animInfo, AssetsPipeline.instance.sprites);
             }
 
-            int idTotest = 312;
+            int iconAnim = 312;
 
             // Items 0–14 take their icon from animation 312 with index 1–15, and items 15–17 from
-            // 313 with index 1–3. For example, id 16 gives z 17, which becomes index 2 of 313.
-            int z = a+1;
-            if (z > 15)
+            // 313 with index 1–3. For example, id 16 gives iconFrame 17, which becomes index 2 of
+            // 313.
+            int iconFrame = body+1;
+            if (iconFrame > 15)
             {
-                z -= 15;
-                idTotest = 313;
+                iconFrame -= 15;
+                iconAnim = 313;
             }
 
-            VSAnimation.instance.NorriliaAnimationSolo (idTotest, 10+(135*j)+_menuScrolling+VSAnimation.instance.Apparition[_apparition], 84, 7, false, false, System.Convert.ToByte(255/_grisage[i]), 0, 100+a, AssetsPipeline.instance.animInfo, AssetsPipeline.instance.sprites, z);
+            VSAnimation.instance.NorriliaAnimationSolo (iconAnim, 10+(135*j)+_menuScrolling+VSAnimation.instance.Apparition[_apparition], 84, 7, false, false, System.Convert.ToByte(255/_grisage[i]), 0, 100+body, AssetsPipeline.instance.animInfo, AssetsPipeline.instance.sprites, iconFrame);
            
-            if (xGameVar.GameLabsCurrentBody == a)
+            if (xGameVar.GameLabsCurrentBody == body)
             {
-                VSAnimation.instance.NorriliaAnimation (311, 10+(135*j)+_menuScrolling+86+VSAnimation.instance.Apparition[_apparition], 63, 0, false, false, System.Convert.ToByte(255/_grisage[i]), 0, 250+a, AssetsPipeline.instance.animInfo, AssetsPipeline.instance.sprites);
+                VSAnimation.instance.NorriliaAnimation (311, 10+(135*j)+_menuScrolling+86+VSAnimation.instance.Apparition[_apparition], 63, 0, false, false, System.Convert.ToByte(255/_grisage[i]), 0, 250+body, AssetsPipeline.instance.animInfo, AssetsPipeline.instance.sprites);
             }
         }
     }
@@ -187,22 +188,22 @@ public class ValvavansLabsClothingBody : MonoBehaviour
             VSGui.instance.VSLabel (227, 25-VSAnimation.instance.Apparition[_apparition], 20, VSLocalization.instance.TXTL ("VALVAVANLABSTITLE", "CLOTHINGBODY"));
             VSGui.instance.VSLabel (420, 10-VSAnimation.instance.Apparition[_apparition], 25, ""+xGameVar.TotalCoins, TextAnchor.MiddleRight);
 
-            int a;
+            int body;
             for (int i = 0; i < scrollbuttons.Length; i++)
             {
-                a = _translate[i];
+                body = _translate[i];
 
                 // Coming-soon cards show the shared placeholder text instead of a name, and no
                 // price.
                 if (_grisage[i]!=2)
                 {
-                    VSGui.instance.VSLabel (65+_menuScrolling+(135*i)+VSAnimation.instance.Apparition[_apparition], 205, 14, VSLocalization.instance.ATXTL ("GLABBODYARRAY", a));
+                    VSGui.instance.VSLabel (65+_menuScrolling+(135*i)+VSAnimation.instance.Apparition[_apparition], 205, 14, VSLocalization.instance.ATXTL ("GLABBODYARRAY", body));
                 }
                 else
                 {
                     VSGui.instance.VSLabel (65+_menuScrolling+(135*i)+VSAnimation.instance.Apparition[_apparition], 205, 14, VSLocalization.instance.comingSoon);
                 }
-               if (xGameVar.cBody[a] == 0 && _grisage[i] != 2)
+               if (xGameVar.cBody[body] == 0 && _grisage[i] != 2)
                    VSGui.instance.VSLabel (84+_menuScrolling+(135*i)+VSAnimation.instance.Apparition[_apparition], 240, 20, VSLocalization.instance.ATXTL ("GLABBODYPRICE", i), TextAnchor.MiddleRight, Color.yellow);
             }
             

@@ -43,49 +43,49 @@ public class ValvavansLabsClothingHead : MonoBehaviour {
 		VSAnimation.instance.NorriliaAnimation(462,0,0,1,false,false,255,0,2,AssetsPipeline.instance.animInfo,AssetsPipeline.instance.sprites);
 		VSAnimation.instance.NorriliaAnimation(30,429,8,2,false,false,255,0,3,AssetsPipeline.instance.animInfo,AssetsPipeline.instance.sprites);
 		VSAnimation.instance.NorriliaAnimation(302,401,277,3,false,false,255,0,5,AssetsPipeline.instance.animInfo,AssetsPipeline.instance.sprites);
-		int i_tmp;
+		int head;
 		int i = -1; 
-			// j is the slot position and i runs in step with it; i_tmp is the head index shown in
+			// j is the slot position and i runs in step with it; head is the head index shown in
 			// that slot.
 			for(int j = 0; j < VSLocalization.instance.ATXTLCNT("GLABHEADARRAY"); j++) { 
-				i_tmp = _translate [j];
+				head = _translate [j];
 				i++;
 				if (_grisage [j] == 1) {
-					if (xGameVar.cHead [i_tmp] == 0) {
+					if (xGameVar.cHead [head] == 0) {
 						// Alpha is 255 divided by the _grisage value, so state 2 is drawn at half
 						// opacity (127).
-						VSAnimation.instance.NorriliaAnimation (307, 10 + 135 * i + _menuScrolling + VSAnimation.instance.Apparition [_apparition], 84, 06, false, false, System.Convert.ToByte (255 / _grisage [j]), 0, 50 + i_tmp,
+						VSAnimation.instance.NorriliaAnimation (307, 10 + 135 * i + _menuScrolling + VSAnimation.instance.Apparition [_apparition], 84, 6, false, false, System.Convert.ToByte (255 / _grisage [j]), 0, 50 + head,
 							AssetsPipeline.instance.animInfo, AssetsPipeline.instance.sprites);
-						VSAnimation.instance.NorriliaAnimation (62, 14 + 135 * i + _menuScrolling + 80 + VSAnimation.instance.Apparition [_apparition], 236, 06, false, false, System.Convert.ToByte (255 / _grisage [j]), 0, 150 + i_tmp,
+						VSAnimation.instance.NorriliaAnimation (62, 14 + 135 * i + _menuScrolling + 80 + VSAnimation.instance.Apparition [_apparition], 236, 6, false, false, System.Convert.ToByte (255 / _grisage [j]), 0, 150 + head,
 							AssetsPipeline.instance.animInfo, AssetsPipeline.instance.sprites);
 						} else {
-							VSAnimation.instance.NorriliaAnimation (390, 10 + 135 * i + _menuScrolling + VSAnimation.instance.Apparition [_apparition], 84, 06, false, false, System.Convert.ToByte (255 / _grisage [j]), 0, 50 + i_tmp,
+							VSAnimation.instance.NorriliaAnimation (390, 10 + 135 * i + _menuScrolling + VSAnimation.instance.Apparition [_apparition], 84, 6, false, false, System.Convert.ToByte (255 / _grisage [j]), 0, 50 + head,
 								AssetsPipeline.instance.animInfo, AssetsPipeline.instance.sprites);
 						}
 				} else { 
 					if (_grisage [j] == 2){
-						VSAnimation.instance.NorriliaAnimation(390,10+135*i+_menuScrolling+VSAnimation.instance.Apparition[_apparition],84,06, false, false,System.Convert.ToByte(255/_grisage[j]),0,50+i_tmp,
+						VSAnimation.instance.NorriliaAnimation(390,10+135*i+_menuScrolling+VSAnimation.instance.Apparition[_apparition],84,6, false, false,System.Convert.ToByte(255/_grisage[j]),0,50+head,
 						AssetsPipeline.instance.animInfo,AssetsPipeline.instance.sprites);
 					}
 				}
-				if(xGameVar.GameLabsCurrentHead==i_tmp)
+				if(xGameVar.GameLabsCurrentHead==head)
 				{
-					VSAnimation.instance.NorriliaAnimation(391,10+135*i+_menuScrolling+VSAnimation.instance.Apparition[_apparition],84,06, false, false,System.Convert.ToByte(255/_grisage[j]),0,50+i_tmp,
+					VSAnimation.instance.NorriliaAnimation(391,10+135*i+_menuScrolling+VSAnimation.instance.Apparition[_apparition],84,6, false, false,System.Convert.ToByte(255/_grisage[j]),0,50+head,
 					AssetsPipeline.instance.animInfo,AssetsPipeline.instance.sprites);
 				}
 				// Head icons span two sprite sheets of 15 frames: head 14 uses frame 15 of 308,
 				// and head 15 uses frame 1 of 309.
-				int i_tmp2 = 308;
-				int j_tmp = i_tmp+1;
-				if(j_tmp>15){
-				j_tmp=j_tmp-15;
-				i_tmp2 = 309;
+				int iconAnim = 308;
+				int iconFrame = head+1;
+				if(iconFrame>15){
+				iconFrame=iconFrame-15;
+				iconAnim = 309;
 				}
-				VSAnimation.instance.NorriliaAnimationSolo(i_tmp2,10+135*i+_menuScrolling+VSAnimation.instance.Apparition[_apparition],84,7, false, false,System.Convert.ToByte(255/_grisage[j]),0,100+i_tmp,
-				AssetsPipeline.instance.animInfo,AssetsPipeline.instance.sprites,j_tmp);
-				if(xGameVar.GameLabsCurrentHead == i_tmp)
+				VSAnimation.instance.NorriliaAnimationSolo(iconAnim,10+135*i+_menuScrolling+VSAnimation.instance.Apparition[_apparition],84,7, false, false,System.Convert.ToByte(255/_grisage[j]),0,100+head,
+				AssetsPipeline.instance.animInfo,AssetsPipeline.instance.sprites,iconFrame);
+				if(xGameVar.GameLabsCurrentHead == head)
 				{
-					VSAnimation.instance.NorriliaAnimation(311,10+135*i+_menuScrolling+VSAnimation.instance.Apparition[_apparition]+86,63,0,false,false,System.Convert.ToByte(255/_grisage[j]),0,250+i_tmp,
+					VSAnimation.instance.NorriliaAnimation(311,10+135*i+_menuScrolling+VSAnimation.instance.Apparition[_apparition]+86,63,0,false,false,System.Convert.ToByte(255/_grisage[j]),0,250+head,
 					AssetsPipeline.instance.animInfo,AssetsPipeline.instance.sprites);
 				}
 			} 
@@ -98,7 +98,7 @@ public class ValvavansLabsClothingHead : MonoBehaviour {
 		for(int i=0;i < buttons.Length;i++){
             VSGui.instance.ButtonWithAction(buttons[i]);
         }
-        int i_tmp = 0;     
+        int currentHead = 0;     
 		 // The scroll range leaves four slots visible: with 19 heads the limit is (19-4)*135+10 =
 		 // 2035. Taps are ignored on frames where the scroll zone reports a drag.
 		 if(VSGui.instance.HorizontalScrollZone(mouseScrollZone,ref _menuScrolling, (VSLocalization.instance.ATXTLCNT("GLABHEADARRAY")-4)*135+10) == false){
@@ -109,7 +109,7 @@ public class ValvavansLabsClothingHead : MonoBehaviour {
 				}
 				// Copied into a local that the buy callback captures, so the confirmation buys the
 				// slot that was tapped.
-				i_tmp= i;
+				currentHead= i;
 				if(xGameVar.cHead[_translate[i]]==1)
 				{
 					xGameVar.GameLabsCurrentHead = _translate[i];
@@ -119,7 +119,7 @@ public class ValvavansLabsClothingHead : MonoBehaviour {
 					if(xGameVar.TotalCoins>=System.Convert.ToInt32(VSLocalization.instance.ATXTL("GLABHEADPRICE",i))){
 						// Coins are only taken and the head only equipped when the first alert
 						// button (OK) is chosen.
-						VSGui.instance.AlertView(2,VSLocalization.instance.ATXTL("GLABHEADARRAY",_translate[i_tmp]),VSLocalization.instance.TXTL("ALERTMESSAGE","BUYQUESTION"),delegate (int btn){ if(btn==0){xGameVar.cHead[_translate[i_tmp]]=1; xGameVar.TotalCoins -=System.Convert.ToInt32(VSLocalization.instance.ATXTL("GLABHEADPRICE",i_tmp));xGameVar.GameLabsCurrentHead = _translate[i_tmp];}},VSLocalization.instance.TXTL("ALERTMESSAGE","OK"),VSLocalization.instance.TXTL("ALERTMESSAGE","CANCEL"));
+						VSGui.instance.AlertView(2,VSLocalization.instance.ATXTL("GLABHEADARRAY",_translate[currentHead]),VSLocalization.instance.TXTL("ALERTMESSAGE","BUYQUESTION"),delegate (int btn){ if(btn==0){xGameVar.cHead[_translate[currentHead]]=1; xGameVar.TotalCoins -=System.Convert.ToInt32(VSLocalization.instance.ATXTL("GLABHEADPRICE",currentHead));xGameVar.GameLabsCurrentHead = _translate[currentHead];}},VSLocalization.instance.TXTL("ALERTMESSAGE","OK"),VSLocalization.instance.TXTL("ALERTMESSAGE","CANCEL"));
 					}else{
 						VSGui.instance.AlertView(1,VSLocalization.instance.TXTL("ALERTMESSAGE","NOTENOUGHCOINS"),string.Empty,delegate (int btn){},VSLocalization.instance.TXTL("ALERTMESSAGE","OK"),string.Empty);
 					}
@@ -144,16 +144,16 @@ public class ValvavansLabsClothingHead : MonoBehaviour {
 			VSGui.instance.VSLabel(445+VSAnimation.instance.Apparition[_apparition],285,25,VSLocalization.instance.TXTL("VALVAVANLABS","BACK"));
 			VSGui.instance.VSLabel(227,25-VSAnimation.instance.Apparition[_apparition],20,VSLocalization.instance.TXTL("VALVAVANLABSTITLE","CLOTHINGHEAD"));
 			VSGui.instance.VSLabel(420,10-VSAnimation.instance.Apparition[_apparition],25,""+xGameVar.TotalCoins,TextAnchor.LowerRight);
-			int i_tmp;
+			int head;
 			for(int i=0; i < scrollbuttons.Length; i++) {
-				i_tmp = _translate[i];
+				head = _translate[i];
 				if(_grisage[i]!=2){
-				VSGui.instance.VSLabel(65+_menuScrolling+135*i+VSAnimation.instance.Apparition[_apparition],205,14,VSLocalization.instance.ATXTL("GLABHEADARRAY",i_tmp));
+				VSGui.instance.VSLabel(65+_menuScrolling+135*i+VSAnimation.instance.Apparition[_apparition],205,14,VSLocalization.instance.ATXTL("GLABHEADARRAY",head));
 				}else{
 					VSGui.instance.VSLabel(65+_menuScrolling+135*i+VSAnimation.instance.Apparition[_apparition],205,14,VSLocalization.instance.comingSoon);
 				}
 				// A price is shown only for heads not yet owned.
-				if(xGameVar.cHead[i_tmp]==0 && _grisage [i]!=2){	
+				if(xGameVar.cHead[head]==0 && _grisage [i]!=2){	
 					VSGui.instance.VSLabel(84+_menuScrolling+135*i+VSAnimation.instance.Apparition[_apparition],240,20,VSLocalization.instance.ATXTL("GLABHEADPRICE",i),TextAnchor.LowerRight,Color.yellow);
 				}
 			}

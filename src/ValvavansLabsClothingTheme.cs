@@ -40,37 +40,37 @@ public class ValvavansLabsClothingTheme : MonoBehaviour {
 		VSAnimation.instance.NorriliaAnimation(462,0,0,1,false,false,255,0,2,AssetsPipeline.instance.animInfo,AssetsPipeline.instance.sprites);
 		VSAnimation.instance.NorriliaAnimation(30,429,8,2,false,false,255,0,3,AssetsPipeline.instance.animInfo,AssetsPipeline.instance.sprites);
 		VSAnimation.instance.NorriliaAnimation(302,401,277,3,false,false,255,0,5,AssetsPipeline.instance.animInfo,AssetsPipeline.instance.sprites);
-		int i_tmp;
+		int theme;
 		int i = -1; 
 		for(int j = 0; j < VSLocalization.instance.ATXTLCNT("GLABTHEMEARRAY"); j++) { 
-			i_tmp = _translate [j];
+			theme = _translate [j];
 			i++;
 			if (_grisage [j] == 1) {
-				if (xGameVar.cTheme [i_tmp] == 0) {
-					VSAnimation.instance.NorriliaAnimation (307, 10 + 135 * i + _menuScrolling + VSAnimation.instance.Apparition [_apparition], 84, 06, false, false, System.Convert.ToByte (255 / _grisage [j]), 0, 50 + i_tmp,
+				if (xGameVar.cTheme [theme] == 0) {
+					VSAnimation.instance.NorriliaAnimation (307, 10 + 135 * i + _menuScrolling + VSAnimation.instance.Apparition [_apparition], 84, 6, false, false, System.Convert.ToByte (255 / _grisage [j]), 0, 50 + theme,
 						AssetsPipeline.instance.animInfo, AssetsPipeline.instance.sprites);
-					VSAnimation.instance.NorriliaAnimation (62, 14 + 135 * i + _menuScrolling + 80 + VSAnimation.instance.Apparition [_apparition], 236, 06, false, false, System.Convert.ToByte (255 / _grisage [j]), 0, 150 + i_tmp,
+					VSAnimation.instance.NorriliaAnimation (62, 14 + 135 * i + _menuScrolling + 80 + VSAnimation.instance.Apparition [_apparition], 236, 6, false, false, System.Convert.ToByte (255 / _grisage [j]), 0, 150 + theme,
 						AssetsPipeline.instance.animInfo, AssetsPipeline.instance.sprites);
 				} else {
-					VSAnimation.instance.NorriliaAnimation (390, 10 + 135 * i + _menuScrolling + VSAnimation.instance.Apparition [_apparition], 84, 06, false, false, System.Convert.ToByte (255 / _grisage [j]), 0, 50 + i_tmp,
+					VSAnimation.instance.NorriliaAnimation (390, 10 + 135 * i + _menuScrolling + VSAnimation.instance.Apparition [_apparition], 84, 6, false, false, System.Convert.ToByte (255 / _grisage [j]), 0, 50 + theme,
 						AssetsPipeline.instance.animInfo, AssetsPipeline.instance.sprites);
 				}
 			} else {
 				if (_grisage [j] == 2) {
-					VSAnimation.instance.NorriliaAnimation (390, 10 + 135 * i + _menuScrolling + VSAnimation.instance.Apparition [_apparition], 84, 06, false, false, System.Convert.ToByte (255 / _grisage [j]), 0, 50 + i_tmp,
+					VSAnimation.instance.NorriliaAnimation (390, 10 + 135 * i + _menuScrolling + VSAnimation.instance.Apparition [_apparition], 84, 6, false, false, System.Convert.ToByte (255 / _grisage [j]), 0, 50 + theme,
 						AssetsPipeline.instance.animInfo, AssetsPipeline.instance.sprites);
 				}
 			}
-			if (xGameVar.GameLabsCurrentTheme == i_tmp) {
-				VSAnimation.instance.NorriliaAnimation (391, 10 + 135 * i + _menuScrolling + VSAnimation.instance.Apparition [_apparition], 84, 06, false, false, System.Convert.ToByte (255 / _grisage [j]), 0, 50 + i_tmp,
+			if (xGameVar.GameLabsCurrentTheme == theme) {
+				VSAnimation.instance.NorriliaAnimation (391, 10 + 135 * i + _menuScrolling + VSAnimation.instance.Apparition [_apparition], 84, 6, false, false, System.Convert.ToByte (255 / _grisage [j]), 0, 50 + theme,
 					AssetsPipeline.instance.animInfo, AssetsPipeline.instance.sprites);
 			}
 			// Theme icons come from sheet 200, one frame per theme, starting at frame 1.
-			int j_tmp = i_tmp + 1;
-			VSAnimation.instance.NorriliaAnimationSolo (200, 10 + 135 * i + _menuScrolling + VSAnimation.instance.Apparition [_apparition], 84, 7, false, false, System.Convert.ToByte (255 / _grisage [j]), 0, 100 + i_tmp,
-				AssetsPipeline.instance.animInfo, AssetsPipeline.instance.sprites, j_tmp);
-			if (xGameVar.GameLabsCurrentTheme == i_tmp) {
-				VSAnimation.instance.NorriliaAnimation (311, 10 + 135 * i + _menuScrolling + VSAnimation.instance.Apparition [_apparition] + 86, 63, 0, false, false, System.Convert.ToByte (255 / _grisage [j]), 0, 250 + i_tmp,
+			int iconFrame = theme + 1;
+			VSAnimation.instance.NorriliaAnimationSolo (200, 10 + 135 * i + _menuScrolling + VSAnimation.instance.Apparition [_apparition], 84, 7, false, false, System.Convert.ToByte (255 / _grisage [j]), 0, 100 + theme,
+				AssetsPipeline.instance.animInfo, AssetsPipeline.instance.sprites, iconFrame);
+			if (xGameVar.GameLabsCurrentTheme == theme) {
+				VSAnimation.instance.NorriliaAnimation (311, 10 + 135 * i + _menuScrolling + VSAnimation.instance.Apparition [_apparition] + 86, 63, 0, false, false, System.Convert.ToByte (255 / _grisage [j]), 0, 250 + theme,
 					AssetsPipeline.instance.animInfo, AssetsPipeline.instance.sprites);
 			}
 		} 
@@ -83,7 +83,7 @@ public class ValvavansLabsClothingTheme : MonoBehaviour {
 		for(int i=0;i < buttons.Length;i++){
 			VSGui.instance.ButtonWithAction(buttons[i]);
 		}
-		int i_tmp = 0;     
+		int currentTheme = 0;     
 		// With five themes the scroll limit is (5-4)*135+10 = 145 pixels.
 		if(VSGui.instance.HorizontalScrollZone(mouseScrollZone,ref _menuScrolling, (VSLocalization.instance.ATXTLCNT("GLABTHEMEARRAY")-4)*135+10) == false){
 		for(int i=0;i < scrollbuttons.Length;i++){
@@ -94,7 +94,7 @@ public class ValvavansLabsClothingTheme : MonoBehaviour {
 				}
 				// Captured by the buy callback so the confirmation applies to the slot that was
 				// tapped.
-				i_tmp= i;
+				currentTheme= i;
 				if(xGameVar.cTheme[_translate[i]]==1)
 				{
 					xGameVar.GameLabsCurrentTheme = _translate[i];
@@ -104,7 +104,7 @@ public class ValvavansLabsClothingTheme : MonoBehaviour {
 					if(xGameVar.TotalCoins>=System.Convert.ToInt32(VSLocalization.instance.ATXTL("GLABTHEMEPRICE",i))){
 						// Coins are only taken and the theme only equipped when the first alert
 						// button (OK) is chosen.
-						VSGui.instance.AlertView(2,VSLocalization.instance.ATXTL("GLABTHEMEARRAY",_translate[i_tmp]),VSLocalization.instance.TXTL("ALERTMESSAGE","BUYQUESTION"),delegate (int btn){ if(btn==0){xGameVar.cTheme[_translate[i_tmp]]=1; xGameVar.TotalCoins -=System.Convert.ToInt32(VSLocalization.instance.ATXTL("GLABTHEMEPRICE",i_tmp)); xGameVar.GameLabsCurrentTheme = _translate[i_tmp];}},VSLocalization.instance.TXTL("ALERTMESSAGE","OK"),VSLocalization.instance.TXTL("ALERTMESSAGE","CANCEL"));
+						VSGui.instance.AlertView(2,VSLocalization.instance.ATXTL("GLABTHEMEARRAY",_translate[currentTheme]),VSLocalization.instance.TXTL("ALERTMESSAGE","BUYQUESTION"),delegate (int btn){ if(btn==0){xGameVar.cTheme[_translate[currentTheme]]=1; xGameVar.TotalCoins -=System.Convert.ToInt32(VSLocalization.instance.ATXTL("GLABTHEMEPRICE",currentTheme)); xGameVar.GameLabsCurrentTheme = _translate[currentTheme];}},VSLocalization.instance.TXTL("ALERTMESSAGE","OK"),VSLocalization.instance.TXTL("ALERTMESSAGE","CANCEL"));
 					}else{
 						VSGui.instance.AlertView(1,VSLocalization.instance.TXTL("ALERTMESSAGE","NOTENOUGHCOINS"),string.Empty,delegate (int btn){},VSLocalization.instance.TXTL("ALERTMESSAGE","OK"),string.Empty);
 					}
@@ -124,15 +124,15 @@ public class ValvavansLabsClothingTheme : MonoBehaviour {
 			VSGui.instance.VSLabel(445+VSAnimation.instance.Apparition[_apparition],285,25,VSLocalization.instance.TXTL("VALVAVANLABS","BACK"));
 			VSGui.instance.VSLabel(227,25-VSAnimation.instance.Apparition[_apparition],20,VSLocalization.instance.TXTL("VALVAVANLABSTITLE","THEME") );
 			VSGui.instance.VSLabel(420,10-VSAnimation.instance.Apparition[_apparition],25,""+xGameVar.TotalCoins,TextAnchor.LowerRight);
-			int i_tmp;
+			int theme;
 			for(int i=0; i < scrollbuttons.Length; i++) {
-				i_tmp = _translate[i];
+				theme = _translate[i];
 				if(_grisage[i]!=2){
-					VSGui.instance.VSLabel(65+_menuScrolling+135*i+VSAnimation.instance.Apparition[_apparition],205,14,VSLocalization.instance.ATXTL("GLABTHEMEARRAY",i_tmp));
+					VSGui.instance.VSLabel(65+_menuScrolling+135*i+VSAnimation.instance.Apparition[_apparition],205,14,VSLocalization.instance.ATXTL("GLABTHEMEARRAY",theme));
 				}else{
 					VSGui.instance.VSLabel(65+_menuScrolling+135*i+VSAnimation.instance.Apparition[_apparition],205,14,VSLocalization.instance.comingSoon);
 				}
-				if(xGameVar.cTheme[i_tmp]==0&& _grisage [i]!=2){	
+				if(xGameVar.cTheme[theme]==0&& _grisage [i]!=2){	
 					VSGui.instance.VSLabel(87+_menuScrolling+135*i+VSAnimation.instance.Apparition[_apparition],240,18,VSLocalization.instance.ATXTL("GLABTHEMEPRICE",i),TextAnchor.LowerRight,Color.yellow);
 				}
 			}
