@@ -416,7 +416,7 @@ public partial class GamePlay : MonoBehaviour
         });
         int index = xGameVar.Mission[0] / 9;
         int index2 = xGameVar.Mission[0] % 9;
-        VSGui.instance.VSLabel(title1X, title1Y, fontType, (string)jsonData[index][index2]["TITLE"], TextAnchor.MiddleLeft, new Color(1f, 1f, 1f));
+        VSGui.instance.VSLabel(title1X, title1Y, fontType, (string)jsonData[index][index2]["TITLE"], TextAnchor.MiddleLeft, Color.white);
         // Subtitles appear only in the pause and end layouts and only while Remains is positive;
         // "%d" in the localized text becomes the count left.
         if (this.ShowMissionsText > 0 && xGameVar.Remains[0] > 0)
@@ -426,7 +426,7 @@ public partial class GamePlay : MonoBehaviour
         }
         index = xGameVar.Mission[1] / 9;
         index2 = xGameVar.Mission[1] % 9;
-        VSGui.instance.VSLabel(title2X, title2Y, fontType, (string)jsonData[index][index2]["TITLE"], TextAnchor.MiddleLeft, new Color(1f, 1f, 1f));
+        VSGui.instance.VSLabel(title2X, title2Y, fontType, (string)jsonData[index][index2]["TITLE"], TextAnchor.MiddleLeft, Color.white);
         if (this.ShowMissionsText > 0 && xGameVar.Remains[1] > 0)
         {
             string subtitleText2 = ((string)jsonData[index][index2]["SUBTITLE"]).Replace("%d", Convert.ToString(xGameVar.Remains[1]));
@@ -434,7 +434,7 @@ public partial class GamePlay : MonoBehaviour
         }
         index = xGameVar.Mission[2] / 9;
         index2 = xGameVar.Mission[2] % 9;
-        VSGui.instance.VSLabel(title3X, title3Y, fontType, (string)jsonData[index][index2]["TITLE"], TextAnchor.MiddleLeft, new Color(1f, 1f, 1f));
+        VSGui.instance.VSLabel(title3X, title3Y, fontType, (string)jsonData[index][index2]["TITLE"], TextAnchor.MiddleLeft, Color.white);
         if (this.ShowMissionsText > 0 && xGameVar.Remains[2] > 0)
         {
             string subtitleText3 = ((string)jsonData[index][index2]["SUBTITLE"]).Replace("%d", Convert.ToString(xGameVar.Remains[2]));

@@ -215,7 +215,7 @@ public partial class GamePlay : MonoBehaviour {
 				VSGui.instance.VSLabel(75 + lasagnaApparition[xGameVar.lasagneStart], 45, 30, lasagnes, TextAnchor.MiddleLeft, new Color(1, 1, 0));
 				VSGui.instance.VSLabel(72, 8.5f, 25, meter, TextAnchor.MiddleRight, new Color(1, 1, 0));
 				VSGui.instance.VSLabel(88.5f, 13, 17, "M", TextAnchor.MiddleRight, new Color(1, 1, 0));
-				VSGui.instance.VSLabel(17, 27, 11, VSLocalization.instance.TXTL("HUD", "BEST") + " : " + xGameVar.Stats_BestDistance + "M", TextAnchor.MiddleLeft, new Color(1, 1, 1));
+				VSGui.instance.VSLabel(17, 27, 11, VSLocalization.instance.TXTL("HUD", "BEST") + " : " + xGameVar.Stats_BestDistance + "M", TextAnchor.MiddleLeft, Color.white);
 			}
 			else if (gameState == GameState.IN_PAUSE)
 			{
@@ -229,7 +229,7 @@ public partial class GamePlay : MonoBehaviour {
 				// example, id 13 gives ti = 1 and tj = 4, the fifth mission of the second group.
 				int ti = xGameVar.Mission[0] / 9;
 				int tj = xGameVar.Mission[0] % 9;
-				VSGui.instance.VSLabel(190, 45, 14, (string)missionsTexts[ti][tj]["TITLE"], TextAnchor.MiddleLeft, new Color(1, 1, 1));
+				VSGui.instance.VSLabel(190, 45, 14, (string)missionsTexts[ti][tj]["TITLE"], TextAnchor.MiddleLeft, Color.white);
 				if(ShowMissionsText > 0 && xGameVar.Remains[0] > 0 ) {
 					// The localized subtitle holds a "%d" placeholder that is replaced with the
 					// remaining count. The subtitle is shown only while that count is above zero.
@@ -239,7 +239,7 @@ public partial class GamePlay : MonoBehaviour {
 				// ligne 2
 				ti = xGameVar.Mission[1] / 9;
 				tj = xGameVar.Mission[1] % 9;
-				VSGui.instance.VSLabel(190, 110, 14, (string)missionsTexts[ti][tj]["TITLE"], TextAnchor.MiddleLeft, new Color(1, 1, 1));
+				VSGui.instance.VSLabel(190, 110, 14, (string)missionsTexts[ti][tj]["TITLE"], TextAnchor.MiddleLeft, Color.white);
 				if(ShowMissionsText > 0 && xGameVar.Remains[1] > 0 ) {
 					string lMsg = ((string)missionsTexts[ti][tj]["SUBTITLE"]).Replace("%d", System.Convert.ToString(xGameVar.Remains[1]));
 					VSGui.instance.VSLabel(190, 135, 13, lMsg, TextAnchor.MiddleLeft, new Color(1, 1, 0));
@@ -247,7 +247,7 @@ public partial class GamePlay : MonoBehaviour {
 				// ligne 3
 				ti = xGameVar.Mission[2] / 9;
 				tj = xGameVar.Mission[2] % 9;
-				VSGui.instance.VSLabel(190, 175, 14, (string)missionsTexts[ti][tj]["TITLE"], TextAnchor.MiddleLeft, new Color(1, 1, 1));
+				VSGui.instance.VSLabel(190, 175, 14, (string)missionsTexts[ti][tj]["TITLE"], TextAnchor.MiddleLeft, Color.white);
 				if(ShowMissionsText > 0 && xGameVar.Remains[2] > 0 ) {
 					string lMsg = ((string)missionsTexts[ti][tj]["SUBTITLE"]).Replace("%d", System.Convert.ToString(xGameVar.Remains[2]));
 					VSGui.instance.VSLabel(190, 200, 13, lMsg, TextAnchor.MiddleLeft, new Color(1, 1, 0));
@@ -261,8 +261,8 @@ public partial class GamePlay : MonoBehaviour {
 			else if (gameState == GameState.END_SCREEN)
 			{
 				VSGui.instance.VSLabel(100, 25, 22, VSLocalization.instance.TXTL("ENDSCREEN","YOURDISTANCE"), TextAnchor.MiddleCenter, new Color(1, 1, 0));
-				VSGui.instance.VSLabel(100, 60, 20, "" + (int)incCompter[1], TextAnchor.MiddleCenter, new Color(1, 1, 1));
-				VSGui.instance.VSLabel(25, 105, 12, VSLocalization.instance.TXTL("ENDSCREEN","BESTDISTANCE") + " : " + xGameVar.Stats_BestDistance, TextAnchor.MiddleLeft, new Color(1, 1, 1));
+				VSGui.instance.VSLabel(100, 60, 20, "" + (int)incCompter[1], TextAnchor.MiddleCenter, Color.white);
+				VSGui.instance.VSLabel(25, 105, 12, VSLocalization.instance.TXTL("ENDSCREEN","BESTDISTANCE") + " : " + xGameVar.Stats_BestDistance, TextAnchor.MiddleLeft, Color.white);
 				VSGui.instance.VSLabel(100, 130, 20, VSLocalization.instance.TXTL("ENDSCREEN","COINSCOLLECTED"), TextAnchor.MiddleCenter, new Color(1, 1, 0));
 				VSGui.instance.VSLabel(100, 165, 20, "" + (int)incCompter[2], TextAnchor.MiddleCenter, new Color(1, 1, 0));
 				VSGui.instance.VSLabel(110, 212, 9, VSLocalization.instance.TXTL("ENDSCREEN","CHECKOUTSHOP"), TextAnchor.MiddleCenter, new Color(0, 0, 0), false);

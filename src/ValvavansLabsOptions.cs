@@ -66,18 +66,18 @@ public class ValvavansLabsOptions : MonoBehaviour {
 			VSGui.instance.VSLabel(230,10+10,40,VSLocalization.instance.TXTL("OPTIONS","OPTIONS"),TextAnchor.MiddleCenter,new Color(1,1,0));
 			VSGui.instance.VSLabel(215,75,30,VSLocalization.instance.TXTL("OPTIONS","SOUND"),TextAnchor.LowerRight,new Color(1,1,0));
 			if(xGameVar.Son==0){
-			VSGui.instance.VSLabel(255,75,30,VSLocalization.instance.TXTL("OPTIONS","OFF"),TextAnchor.LowerLeft,new Color (1,1,1));
+			VSGui.instance.VSLabel(255,75,30,VSLocalization.instance.TXTL("OPTIONS","OFF"),TextAnchor.LowerLeft,Color.white);
 			}else{
-			VSGui.instance.VSLabel(255,75,30,VSLocalization.instance.TXTL("OPTIONS","ON"),TextAnchor.LowerLeft,new Color (1,1,1));	
+			VSGui.instance.VSLabel(255,75,30,VSLocalization.instance.TXTL("OPTIONS","ON"),TextAnchor.LowerLeft,Color.white);	
 			}
 			VSGui.instance.VSLabel(215,115,30,VSLocalization.instance.TXTL("OPTIONS","MUSIC"),TextAnchor.LowerRight,new Color(1,1,0));
 			if(xGameVar.Music==0){
-			VSGui.instance.VSLabel(255,115,30,VSLocalization.instance.TXTL("OPTIONS","OFF"),TextAnchor.LowerLeft,new Color (1,1,1));
+			VSGui.instance.VSLabel(255,115,30,VSLocalization.instance.TXTL("OPTIONS","OFF"),TextAnchor.LowerLeft,Color.white);
 			}else{
-			VSGui.instance.VSLabel(255,115,30,VSLocalization.instance.TXTL("OPTIONS","ON"),TextAnchor.LowerLeft,new Color (1,1,1));	
+			VSGui.instance.VSLabel(255,115,30,VSLocalization.instance.TXTL("OPTIONS","ON"),TextAnchor.LowerLeft,Color.white);	
 			}
 			VSGui.instance.VSLabel(215,155,30,VSLocalization.instance.TXTL("OPTIONS","LANGUAGE"),TextAnchor.LowerRight,new Color(1,1,0));
-			VSGui.instance.VSLabel(255,155,30,VSLocalization.instance.ATXTL("LANGUAGE",xGameVar.GameLanguage),TextAnchor.LowerLeft,new Color (1,1,1));
+			VSGui.instance.VSLabel(255,155,30,VSLocalization.instance.ATXTL("LANGUAGE",xGameVar.GameLanguage),TextAnchor.LowerLeft,Color.white);
 			VSGui.instance.VSLabel(230,195,30,VSLocalization.instance.TXTL("OPTIONS","CREDITS"),TextAnchor.MiddleCenter,new Color(1,1,0));
 			VSGui.instance.VSLabel(220,235,24,VSLocalization.instance.TXTL("OPTIONS","REINITIALISE"),TextAnchor.MiddleCenter,new Color(1,1,0));
 		}
