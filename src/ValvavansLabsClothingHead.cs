@@ -23,7 +23,6 @@ public class ValvavansLabsClothingHead : MonoBehaviour {
 	private float _lastMousePosX;
 	private float _xDistance;
 	private Rect mouseScrollZone = new Rect(-45, 70, 600, 200);
-	public ValvavansLabsClothingHead () {}
 	void OnEnable () {
 		VSAnimation.instance.resetAllAnimControl ();
 		// Start index into the Apparition offset table for the slide-in; Update counts it down and

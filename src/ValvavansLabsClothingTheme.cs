@@ -22,7 +22,6 @@ public class ValvavansLabsClothingTheme : MonoBehaviour {
 	private float _lastMousePosX;
 	private float _xDistance;
 	private Rect mouseScrollZone = new Rect(-45, 70, 600, 200);
-	public ValvavansLabsClothingTheme () {}
 	void OnEnable () {
 		VSAnimation.instance.resetAllAnimControl ();
 		_apparition = 39;

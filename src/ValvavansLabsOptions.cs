@@ -15,7 +15,6 @@ public class ValvavansLabsOptions : MonoBehaviour {
 	/// Kept outside the buttons array so that its action runs only after the alert confirms it.
 	/// </summary>
 	private VSButton resetGameButton = new VSButton(new Rect(130, 230,200, 35),-6);
-	public ValvavansLabsOptions () {}
 	void OnEnable () {
 		VSAnimation.instance.resetAllAnimControl ();
 		// Fullscreen options are active only while this screen is enabled; OnDisable turns them
