@@ -362,7 +362,7 @@ public partial class GamePlay : MonoBehaviour
 
     public void ShowMissions()
     {
-        UnityEngine.Debug.Log("showmission =" + this.ShowMissionsText);
+        Debug.Log("showmission =" + this.ShowMissionsText);
         float title1X = 0f;
         float title2X = 0f;
         float title3X = 0f;
@@ -658,9 +658,9 @@ public partial class GamePlay : MonoBehaviour
         this.alertviewFlag = true;
         // GetKey is true on every frame the key is held, so ButtonPressed(0) is called repeatedly
         // during one press; on Android, Unity reports the back button as Escape.
-        if (UnityEngine.Input.GetKey(KeyCode.Escape))
+        if (Input.GetKey(KeyCode.Escape))
         {
-            UnityEngine.Debug.Log("ESCAPE");
+            Debug.Log("ESCAPE");
             VSGui.ButtonPressed(0);
         }
     }
